@@ -1,0 +1,98 @@
+using UnityEngine;
+using System.Collections;
+
+public class BBModRollLink : BBRollLink
+{
+	public int baseValue;
+	public string modID;
+	public int multiplier;
+	
+	private int oldStatQuantity;
+	private int newStatQuantity;
+	
+	public BBModRollLink(Hashtable aRecord) : base(aRecord)
+	{
+		if (record["multiplier"] != null)
+		{
+			multiplier = BBSystemHelper.intFromHashObject(record["multiplier"]);
+		}
+		
+		if (record["base"] != null)
+		{
+			baseValue = BBSystemHelper.intFromHashObject(record["base"]);
+		}
+		
+		if (record["modID"] != null)
+		{
+			modID = record["modID"] as string;
+		}
+	}
+	
+	public override void rollDidCompleteWithTotal(int diceResultsTotal)
+	{
+		//	Sound the mut roll sound, right away.
+		//
+		
+		string key = BBConfigManager.instance.stringForKey("mod roll sound");
+		
+		if (key != null)
+		{
+			GameObject sound = GameObject.Find("SoundFX");
+			if (sound != null)
+			{
+				sound.SendMessage("playSoundWithKey", "mod roll sound", SendMessageOptions.DontRequireReceiver);
+			}
+		}
+		
+		// The raw roll is stored before any adjustment.
+		pickupLinkItem(diceResultsTotal);
+		
+		// The roll is raised to at least one per die, e.g. 2 dice never count as less than 2.
+		if (diceResultsTotal < diceCount)
+		{
+			diceResultsTotal = diceCount;
+		}
+		
+		diceResultsTotal = diceResultsTotal + baseValue;
+		// Worked example: roll 5, base 1, multiplier -2 gives -12; totalRoll shows 12.
+		diceResultsTotal = diceResultsTotal * multiplier;
+		// The absolute value is for display only; the signed amount is applied to the stat.
+		totalRoll = Mathf.Abs(diceResultsTotal);
+		
+		BBInventoryItem mod = BBGameController.instance.character.inventoryItem(modID);
+		if (mod == null)	// Create if there is none
+		{
+			// A new item takes the signed amount as is; only the existing-item path clamps.
+			BBGameController.instance.character.pickupItemWithID(modID, diceResultsTotal, 0);
+			return;
+		}
+			
+		oldStatQuantity = mod.quantity;
+		newStatQuantity = oldStatQuantity + diceResultsTotal;
+		// An existing stat is never lowered below 0.
+		if (newStatQuantity < 0)
+		{
+			newStatQuantity = 0;
+		}
+		mod.resetQuantity(newStatQuantity);
+	}
+	
+	public override string simpleRollPopupContent()
+	{
+		string temp = BBConfigManager.instance.stringForKey("roll final");
+		temp = temp.Replace("<insert>", string.Empty + totalRoll);
+		
+		BBInventoryItem mod = BBGameController.instance.character.inventoryItem(modID);
+		
+		// Assumes modID exists, which rollDidCompleteWithTotal ensures by creating it.
+		int statQuantity = mod.quantity;
+		temp = temp.Replace("<quantity>", string.Empty + statQuantity);
+		
+		return temp;
+	}
+	
+	public override string simpleRollPopupOkButton()
+	{
+		return BBConfigManager.instance.stringForKey("roll finish");
+	}
+}

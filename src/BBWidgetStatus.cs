@@ -1,0 +1,45 @@
+using UnityEngine;
+
+/// <summary>
+/// Shows life and talent on a TextMesh; refreshed by updateMe messages.
+/// </summary>
+public class BBWidgetStatus : MonoBehaviour {
+
+	TextMesh theMesh;
+	string lifeLabel;
+	string skillLabel;
+	
+	void updateMe(){
+		
+		
+		
+		if( BBGameController.instance == null ){
+			return;
+		}
+		
+		if( BBGameController.instance.character == null ){
+			return;
+		}
+		
+		BBInventoryItem lifeItem = BBGameController.instance.character.firstItemOfType("lifeStat");
+		
+		if( lifeItem == null ){
+			return;
+		}
+		
+		int life = lifeItem.quantity;
+		// Unlike life, no null check: a character without talentStat throws here.
+		int talent = BBGameController.instance.character.firstItemOfType("talentStat").quantity;
+		
+		if( theMesh == null ){
+			// Labels are read once along with the mesh lookup.
+			theMesh = (TextMesh)GetComponent( typeof(TextMesh) );
+			lifeLabel = BBConfigManager.instance.stringForKey( "default life" ) + ": ";
+			skillLabel = BBConfigManager.instance.stringForKey( "default talent" ) + ": ";
+		}
+		
+		theMesh.text = lifeLabel + life + "\n" + skillLabel + talent;
+		
+	}
+	
+}
