@@ -69,6 +69,16 @@ public class BBAchievementController : MonoBehaviour {
 		
 	}
 
+	/// <summary>
+	/// The stand-in's sign-in answers false; the saved counts are checked once it has answered.
+	/// </summary>
+	void startGamecenter() {
+		Social.localUser.Authenticate( ( bool success ) => {
+			authenticatedLocalPlayer = success;
+			initialCheckForAchievements();
+		} );
+	}
+
 	public void initialCheckForAchievements() {
 		checkItemAchievements(null);
 	}

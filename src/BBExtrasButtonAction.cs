@@ -18,4 +18,39 @@ public class BBExtrasButtonAction : MonoBehaviour {
 
 		BBUIPopupPanel.sharedPopupPanel.showPopup();
 	}
+
+	private void loadRules () {
+		loadNonGameBook("rules");
+	}
+
+	private void loadLore () {
+		loadNonGameBook("lore");
+	}
+
+	private void loadGallery () {
+		// The gallery finds its images in the main book's folders.
+		BBGameController.loadMainBook();
+		loadScene("artGallery");
+	}
+
+	private void loadAchieves () {
+		loadScene("achievements");
+	}
+
+	/// <summary>
+	/// Opens a book that is not the game at its first section on the game page; the reader's
+	/// character is loaded but left unchanged by it.
+	/// </summary>
+	private void loadNonGameBook (string bookName) {
+		BBGameController controller = BBGameController.instance;
+		controller.book = BBGameController.bookWithName(bookName);
+		controller.nonGameBook = true;
+		controller.loadCurrentCharacterSection();
+		loadScene("GamePage");
+	}
+
+	private void loadScene (string sceneName) {
+		BBSceneLoadController loader = FindObjectOfType(typeof(BBSceneLoadController)) as BBSceneLoadController;
+		loader.loadLevelInBackground(sceneName);
+	}
 }

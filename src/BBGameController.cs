@@ -56,12 +56,12 @@ public class BBGameController : MonoBehaviour
     }
 
 
-    void onApplicationQuit()
+    void OnApplicationQuit()
     {
         BBNotificationServer.instance.postNotification("BBGameSaveNotification");
     }
     
-    void onApplicationPause()
+    void OnApplicationPause(bool paused)
     {
         BBNotificationServer.instance.postNotification("BBGameSaveNotification");
     }
@@ -134,11 +134,11 @@ public class BBGameController : MonoBehaviour
     }
 
     /// <summary>
-    /// Posted on pause and quit; a book that is not a game has no character state to keep.
+    /// Posted on pause and quit; a book that is not a game, or no character yet, has nothing to keep.
     /// </summary>
     public void BBGameSaveNotification()
     {
-        if (nonGameBook) return;
+        if (nonGameBook || character == null) return;
         autoSave();
     }
 
@@ -147,7 +147,9 @@ public class BBGameController : MonoBehaviour
 
     public void checkForOldCharacters()
     {
-
+        // The old engine kept its saves as one JSON object, save name to entry, in "savegames".
+        if (PlayerPrefs.HasKey("BBHasRescuedCharacters")) return;
+        createNewCharacterSaveFromRaw(BBSystemHelper.stringWithContentsOfFile(BBSystemHelper.documentsDirectory() + "savegames"));
     }
 
 

@@ -41,6 +41,6 @@ public class BBImageBigifier : MonoBehaviour {
 	}
 
 	void handleGalleryItem(BBGalleryItem galleryItem) {
-		
+		GameObject.Find("bigImage").GetComponent<BBBigImage>().showImageWithName(galleryItem.imageName);
 	}
 }

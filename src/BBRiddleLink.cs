@@ -85,7 +85,7 @@ public class BBRiddleLink : BBPopupLink
 	
 	public override void performPopupButtonAction(int actionIndex)
 	{
-		Debug.Log("guessRiddle");
+		guessRiddle(BBUIPopupPanel.sharedPopupPanel.inputString());
 	}
 	
 	private void showGuess()
@@ -120,6 +120,24 @@ public class BBRiddleLink : BBPopupLink
 	}
 	
 	private void guessRiddle(string inputString)
-	{	
+	{
+		guessCount++;
+		string result = "FAIL";
+		foreach (string answer in riddleAnswers.Split(','))
+		{
+			if (answer.Trim() == inputString.Trim().ToLower()) result = "PASS";
+		}
+		
+		if (result == "FAIL" && guessCount < maxGuesses)
+		{
+			// The panel closes itself just after this press, so the riddle comes back once it has.
+			BBAnimationHelper.playAfterDelay(BBUIPopupPanel.sharedPopupPanel, 0.55f, showGuess);
+			return;
+		}
+		
+		BBGameController.instance.character.pickupItem(new BBInventoryItem(gameID + result, "roll", gameID + result, 1, 0));
+		// The gameID flag marks the link used, as for the other popup links.
+		BBGameController.instance.character.pickupItem(new BBInventoryItem(gameID, "roll", gameID, 1, 0));
+		finishPopup();
 	}
 }

@@ -7,6 +7,8 @@ public class BBTweetAction : MonoBehaviour {
 		string tweetContent = BBGameController.instance.section.tweetContent;
 
 		if (tweetContent == null || tweetContent.Length < 1) return;
+		if (Application.platform != RuntimePlatform.IPhonePlayer) showNoTwitterPopup();
+		else Application.OpenURL("https://twitter.com/intent/tweet?text=" + System.Uri.EscapeDataString(tweetContent));
 	}
 
 	/// <summary>

@@ -146,6 +146,6 @@ public class BBUITableAutoSizer : MonoBehaviour {
 		position.x = 0;
 		bottomSpacer.transform.localPosition = position;
 		
-		gameObject.BroadcastMessage("shiftOver",5 * BBOrientationController.instance.aspectScale,SendMessageOptions.DontRequireReceiver);
+		gameObject.BroadcastMessage("shiftOver",(int)(5 * BBOrientationController.instance.aspectScale),SendMessageOptions.DontRequireReceiver);
 	}
 }

@@ -28,4 +28,22 @@ public static class TransformExtensions {
 			child.moveToLayerRecursively( layer );
 	}
 
+	/// <summary>
+	/// Activates or deactivates the direct children, not the object itself.
+	/// </summary>
+	public static void setChildrenActive( this GameObject self, bool active ) {
+		foreach( Transform child in self.transform )
+			child.gameObject.SetActive( active );
+	}
+
+	/// <summary>
+	/// Activates or deactivates every descendant, not the object itself.
+	/// </summary>
+	public static void setChildrenActiveRecursively( this GameObject self, bool active ) {
+		foreach( Transform child in self.transform ) {
+			child.gameObject.SetActive( active );
+			child.gameObject.setChildrenActiveRecursively( active );
+		}
+	}
+
 }

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+/// <summary>
+/// A label showing how many of itemID the character carries, refreshed when an item is used.
+/// </summary>
+public class BBInventoryItemQuantity : MonoBehaviour
+{
+	public string itemID;
+
+	void Start()
+	{
+		updateDisplay();
+		BBNotificationServer.instance.addObserver(gameObject, "BBItemWasUsedNotification");
+	}
+
+	void BBItemWasUsedNotification()
+	{
+		updateDisplay();
+	}
+
+	public virtual void updateDisplay()
+	{
+		setLabelContent(string.Empty + BBGameController.instance.character.inventoryItemQuantity(itemID));
+	}
+
+	public void setLabelContent(string content)
+	{
+		GetComponent<UILabel>().text = content;
+	}
+}

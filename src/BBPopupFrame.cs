@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Sits on a BBPopupContainer's frameCamera: shrinks the container away, then posts
+/// "unpopDidFinish" so the container closes.
+/// </summary>
+public class BBPopupFrame : MonoBehaviour {
+
+	public void startUnpop( GameObject container ) {
+		BBPopupper.lerpUnpop( container.transform );
+		// BBPopupper shrinks it over a quarter second.
+		Invoke( "finishUnpop" , 0.25f );
+	}
+
+	void finishUnpop() {
+		BBNotificationServer.instance.postNotification( "unpopDidFinish" );
+	}
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// The direction a BBSwipeRecognizer listens for.
+/// </summary>
+public enum SwipeDirection
+{
+	SwipeUp,
+	SwipeDown,
+	SwipeLeft,
+	SwipeRight
+}

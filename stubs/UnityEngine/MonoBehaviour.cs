@@ -1,0 +1,90 @@
+// Stand-in for Unity's engine (UnityEngine): Behaviour, MonoBehaviour, Invoke and coroutines. Plain working replacement, not Unity's code.
+using System.Collections;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	public class Behaviour : Component
+	{
+		bool mEnabled = true;
+		public bool enabled
+		{
+			get { return mEnabled; }
+			set
+			{
+				if (mEnabled == value) return;
+				mEnabled = value;
+				MonoBehaviour b = this as MonoBehaviour;
+				if (value && b != null && b.awoken && gameObject.activeInHierarchy) Engine.Enable(b);
+			}
+		}
+	}
+
+	public class MonoBehaviour : Behaviour
+	{
+		internal bool awoken, started, startQueued;
+
+		internal override void Cloned() { awoken = started = startQueued = false; }
+
+		public static void print(object message) { Debug.Log(message); }
+
+		/// Calls the named method (private and base-class ones too) after `time` seconds.
+		public void Invoke(string methodName, float time)
+		{
+			MethodInfo m = Engine.Method0(GetType(), methodName);
+			if (m == null) Debug.LogError("Trying to Invoke method: " + GetType().Name + "." + methodName + " couldn't be called.");
+			else Engine.invokes.Add(new Engine.Invocation { target = this, method = m, due = Engine.time + time });
+		}
+
+		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
+		public Coroutine StartCoroutine(string methodName)
+		{
+			MethodInfo m = Engine.Method0(GetType(), methodName);
+			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
+			return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, null), methodName);
+		}
+		/// Stops only the routines started by StartCoroutine(methodName).
+		public void StopCoroutine(string methodName)
+		{
+			foreach (Coroutine c in Engine.coroutines) if (c.owner == this && c.name == methodName) c.done = true;
+		}
+	}
+
+	public class YieldInstruction { }
+
+	public class WaitForSeconds : YieldInstruction
+	{
+		internal float seconds;
+		public WaitForSeconds(float seconds) { this.seconds = seconds; }
+	}
+
+	public sealed class Coroutine : YieldInstruction
+	{
+		internal MonoBehaviour owner;
+		internal IEnumerator routine;
+		internal string name;
+		internal bool done;
+		int resumeFrame;
+		double resumeTime;
+		Coroutine waitFor;
+
+		internal bool ready { get { return Engine.frame >= resumeFrame && Engine.time + 1e-5 >= resumeTime && (waitFor == null || waitFor.done); } }
+
+		/// Runs the body to its next yield: null (or anything else) waits a frame, WaitForSeconds
+		/// waits that long, a nested IEnumerator/Coroutine waits for that routine to end.
+		internal void Advance()
+		{
+			bool more;
+			try { more = routine.MoveNext(); }
+			catch (System.Exception e) { Engine.Fail(e); more = false; }
+			if (!more) { done = true; return; }
+			object y = routine.Current;
+			resumeFrame = Engine.frame + 1;
+			resumeTime = 0;
+			waitFor = null;
+			if (y is WaitForSeconds) resumeTime = Engine.time + ((WaitForSeconds)y).seconds;
+			else if (y is Coroutine) waitFor = (Coroutine)y;
+			else if (y is IEnumerator) waitFor = Engine.StartCoroutine(owner, (IEnumerator)y, null);
+		}
+	}
+}
