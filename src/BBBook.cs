@@ -51,28 +51,26 @@ public class BBBook
 	}
 	
 	/// <summary>
-	/// Items are stored under both their gameID and its lowercase form, so results are deduplicated
-	/// by lowercase gameID to return each item once.
+	/// In the book's meta order, each lowercase gameID once (the first item holding it).
 	/// </summary>
 	public ArrayList gameObjectsOfType( string type )
 	{
 		ArrayList items = new ArrayList();
 		Hashtable foo = new Hashtable();
 		
-		foreach( Hashtable item in itemHash.Values )
+		foreach( Hashtable item in allItems )
 		{
 			string thisType = item["type"] as string;
 			if( thisType == type )
 			{
 				//find a unique set of items
 				string uniqueID = item["gameID"] as string;
-				// Items whose gameID is null would throw here; parseMeta only stores items that
-				// have one.
-				foo[uniqueID.ToLower()] = item;		
+				if( foo.ContainsKey( uniqueID.ToLower() ) ) continue;
+				foo[uniqueID.ToLower()] = item;
+				items.Add( item );
 			}
 		}
 		
-		items.AddRange( foo.Values );
 		return items;
 	}
 	
@@ -155,6 +153,7 @@ public class BBBook
 				// spelling.
 				itemHash[ gameID ] = item;
 				itemHash[ gameID.ToLower() ] = item;
+				allItems.Add( item );
 			}
 		}
 		

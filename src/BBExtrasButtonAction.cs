@@ -28,12 +28,13 @@ public class BBExtrasButtonAction : MonoBehaviour {
 	}
 
 	private void loadGallery () {
-		// The gallery finds its images in the main book's folders.
+		// The gallery and the perps find their images in the main book's folders.
 		BBGameController.loadMainBook();
 		loadScene("artGallery");
 	}
 
 	private void loadAchieves () {
+		BBGameController.loadMainBook();
 		loadScene("achievements");
 	}
 

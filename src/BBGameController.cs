@@ -42,6 +42,7 @@ public class BBGameController : MonoBehaviour
         resetCharacter(  );
         character.pickupItemWithID( "CharacterFullyCreated", 1 );
         changeSection( 1 );		
+        autoSave( );
     }
 
     public void profileMark(string name) {

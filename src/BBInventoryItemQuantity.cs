@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A label showing how many of itemID the character carries, refreshed when an item is used.
+/// A label showing how many of itemID the character carries, refreshed when an item is used and by
+/// the updateMe a status tab sends its children.
 /// </summary>
 public class BBInventoryItemQuantity : MonoBehaviour
 {
@@ -14,6 +15,11 @@ public class BBInventoryItemQuantity : MonoBehaviour
 	}
 
 	void BBItemWasUsedNotification()
+	{
+		updateDisplay();
+	}
+
+	void updateMe()
 	{
 		updateDisplay();
 	}

@@ -21,7 +21,7 @@ public class BBNookEscapeInGame : MonoBehaviour {
 			BBNotificationServer.instance.addObserver(gameObject, "BBEscButtonPressed");
 		}
 		
-		BBNotificationServer.instance.addObserver(gameObject, "BBCloseSettingsNotification");
+		BBNotificationServer.instance.addObserver(gameObject, "BBClosePopupNotification");
 		BBNotificationServer.instance.addObserver(gameObject, "BBOpenPopupNotification");
 		
 		BBNotificationServer.instance.addObserver(gameObject, "BBOpenCombatNotification");
@@ -45,7 +45,7 @@ public class BBNookEscapeInGame : MonoBehaviour {
 		isPopup = true;
 	}
 	
-	public void BBCloseSettingsNotification(){
+	public void BBClosePopupNotification(){
 		isPopup = false;
 	}
 	
@@ -57,8 +57,9 @@ public class BBNookEscapeInGame : MonoBehaviour {
 		
 		if( isPopup && ! isCombat ){
 			
-			// Also posts the close-settings notification this object listens for, clearing
+			// Closing the popup posts the close-popup notification this object listens for, clearing
 			// isPopup.
+			BBUIPopupPanel.sharedPopupPanel.unpop();
 			BBNotificationServer.instance.postNotification( "BBCloseSettingsNotification" );
 			BBNotificationServer.instance.postNotification( "BBResetDiceNotification" );
 			

@@ -146,7 +146,7 @@ public class BBTimelineController : MonoBehaviour
         
         foreach (BBTimelineEvent e in eventList)
         {
-            if (e.hasTriggered)
+            if (e == null || e.hasTriggered)
             {
                 continue;
             }

@@ -726,7 +726,7 @@ public class GACombatController : MonoBehaviour
 
 		BBUIPopupPanel.sharedPopupPanel.setPopupContents(s.Replace("<insert>",currentDefender.combatantName));
 
-		BBUIPopupPanel.sharedPopupPanel.buttonCount = 1;
+		addAttackButton();
 		BBUIPopupPanel.sharedPopupPanel.showPopup();
 	}
 
@@ -739,7 +739,8 @@ public class GACombatController : MonoBehaviour
 
 	public void combatOptionsDidClose()
 	{
-
+		// An item used from the options asked in this popup, so the turn is shown again.
+		BBUIPopupPanel.sharedPopupPanel.setPopupContents(rollStatusForAttack());
 		addAttackButton();
 		addFitnessButton();
 		addOptionsButton();
@@ -946,7 +947,8 @@ public class GACombatController : MonoBehaviour
 	{
 		BBInventoryItem lifeStat = character.firstItemOfType("lifeStat");
 		
-		lifeStat.resetQuantity(player.vitality);
+		// A fight without the player leaves the player's life as it was.
+		if(!noPlayer) lifeStat.resetQuantity(player.vitality);
 		
 		if(lifeStat.quantity < 0)
 		{

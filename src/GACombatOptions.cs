@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// The combat options on GACombatController's object: its options button opens optionsPanel on the
-/// usable items; the panel's close button hides it (closeOptions) and, through BBNotifyGACombatAction,
-/// brings the fight back.
+/// The combat options on GACombatController's object: its options button pops optionsPanel (a UIPanel)
+/// open on the usable items; the panel's close button collapses it again (closeOptions) and, through
+/// BBNotifyGACombatAction, brings the fight back once it has closed.
 /// </summary>
 public class GACombatOptions : MonoBehaviour
 {
@@ -11,12 +11,12 @@ public class GACombatOptions : MonoBehaviour
 
 	public void popup()
 	{
-		optionsPanel.SetActive(true);
 		optionsPanel.BroadcastMessage("updateDisplay", SendMessageOptions.DontRequireReceiver);
+		BBPopupper.lerpPop(optionsPanel.transform);
 	}
 
 	public void closeOptions()
 	{
-		optionsPanel.SetActive(false);
+		BBPopupper.lerpUnpop(optionsPanel.transform);
 	}
 }

@@ -256,7 +256,7 @@ public static class HostScenes
 		sound.achievementButton = clip("achievementButton", 0.3f);
 		sound.backgroundMusic = clip("backgroundMusic", 120);
 		sound.battleMusic = clip("battleMusic", 120);
-		sound.namedClips = new AudioClip[] { clip("modRoll", 1) };
+		sound.namedClips = new AudioClip[] { clip("modRoll", 1), clip("rollPass", 1), clip("rollFail", 1) };
 		sound.musicSourceBackground = musicFader("MusicBackground", fx);
 		sound.musicSourceCombat = musicFader("MusicCombat", fx);
 		sound.sources = new AudioSource[4];
@@ -349,8 +349,9 @@ public static class HostScenes
 		sproing.moveTime = 0.5f;
 		UISprite star = sprite("Star", stage, "star", -300, 200, 32, 32);
 		star.gameObject.AddComponent<BBClipRotation>().endRotation = new Vector3(0, 0, 180);
-		star.gameObject.AddComponent<BBSparkle>();
-		sprite("Wheel", stage, "wheel", 380, -300, 48, 48).gameObject.AddComponent<BBSpinner>();
+		sprite("Sparkle", stage, "sparkle", -260, 240, 32, 32).gameObject.AddComponent<BBSparkle>();
+		UISprite wheel = sprite("Wheel", stage, "wheel", 380, -300, 48, 48);
+		wheel.gameObject.AddComponent<BBSpinner>();
 		UISprite cloud = sprite("Cloud", stage, "cloud", -400, 300, 120, 60);
 		cloud.gameObject.AddComponent<BBMover>().extent = new Vector3(600, 0, 0);
 		BBClipMoveTowardsPoint drift = sprite("Moon", stage, "moon", 400, 320, 60, 60).gameObject.AddComponent<BBClipMoveTowardsPoint>();
@@ -392,7 +393,7 @@ public static class HostScenes
 		BBTimelineRotate turn = obj("TurnWheel", timelineObject, 1, 0).AddComponent<BBTimelineRotate>();
 		turn.duration = 3;
 		turn.easeIn = turn.easeOut = 1;
-		turn.objectToTransform = star.gameObject;
+		turn.objectToTransform = wheel.gameObject;
 		turn.easeInRotation = new Vector3(0, 0, 45);
 		turn.easeOutRotation = turn.endRotation = new Vector3(0, 0, 90);
 		GameObject wind = obj("Wind", timelineObject, 2, 0);
@@ -444,6 +445,8 @@ public static class HostScenes
 			logoAnimation.frames[i].spriteName = "logo" + i;
 			logoAnimation.frames[i].spriteScale = 1;
 		}
+		logo.gameObject.AddComponent<BBUIMassResizer>();
+		logo.gameObject.AddComponent<BBUIMassSpriteSetter>().spriteName = "logoSmall";
 		BBMenuAnimationControl menuAnimation = obj("MenuAnimation", ui).AddComponent<BBMenuAnimationControl>();
 		menuAnimation.animations = new BBUISpriteAnimation[] { logoAnimation };
 
@@ -464,6 +467,12 @@ public static class HostScenes
 		BBLoadExternalURLAction store = button("Store", ui, "Store", 0, -70).AddComponent<BBLoadExternalURLAction>();
 		store.urlKey = "store url";
 		store.checkForPlatform = true;
+		BBUIMassColorTinter tinter = store.gameObject.AddComponent<BBUIMassColorTinter>();
+		tinter.colorTint = Color.yellow;
+		tinter.recurse = true;
+		BBUIMassFontSetter fontSetter = store.gameObject.AddComponent<BBUIMassFontSetter>();
+		fontSetter.theFont = obj("StoreFont", null).AddComponent<UIFont>();
+		fontSetter.recurse = true;
 		menuAnimation.widgetsToFade = new UIWidget[] { play.GetComponentInChildren<UILabel>(), extras.GetComponentInChildren<UILabel>() };
 
 		string[] languages = { "English", "Francais", "Espanol" };
@@ -479,7 +488,7 @@ public static class HostScenes
 
 		GameObject version = label("Version", ui, "sample build", 0, 0).gameObject;
 		version.AddComponent<BBUILableBottomEdgeOfScreen>().renderingCamera = uiCamera;
-		version.AddComponent<BBUISpacer>();
+		version.AddComponent<BBUISpacer>().normalizedXPosition = 0.85f;
 		version.AddComponent<BBUIWidgetColor>().colorKey = "text color";
 	}
 
@@ -697,7 +706,7 @@ public static class HostScenes
 		button("GoBack", bar, "Back", -380, 0).AddComponent<BBGoBackButton>();
 		button("Bookmark", bar, "Bookmark", -290, 0).AddComponent<BBAddBookmarkAction>();
 		notifier("Inventory", bar, "Items", -200, 0, "BBShowInventory");
-		notifier("Status", bar, "Status", -110, 0, "BBToggleTabButtons");
+		notifier("Status", bar, "Status", -110, 0, "BBToggleTabButtons").GetComponent<BBNotificationAction>().notifyOnDown = true;
 		standalone(button("Heal", bar, "Heal", -20, 0)).AddComponent<BBHealMeButtonAction>();
 		GameObject.Find("Heal").AddComponent<BBMoveOnPress>().movementVector = new Vector3(0, 5, 0);
 		standalone(button("Save", bar, "Save", 70, 0)).AddComponent<BBSaveGameAction>();
@@ -780,9 +789,10 @@ public static class HostScenes
 		tab.movementDistance = 400;
 	}
 
-	/// <summary>The settings (a BBUIPanelCrusher, crushed once the scene has loaded): the toggles, font size and style, free choice, languages, the bookmark list.</summary>
+	/// <summary>The settings (a BBUIPanelCrusher, crushed once the scene has loaded): the toggles, font size and style, free choice, languages, the bookmark list, the close button with its click (BBSoundEffect); beside it an ambient sound (BBStandaloneSound).</summary>
 	static GameObject settingsPanel()
 	{
+		audio(obj("Ambience", null), clip("ambience", 30), true).gameObject.AddComponent<BBStandaloneSound>();
 		GameObject panel = obj("SettingsPanel", ui);
 		panel.transform.localPosition = new Vector3(0, 0, -30);
 		panel.AddComponent<BBUIPanelCrusher>().kidsToActivate = new GameObject[0];
@@ -828,7 +838,10 @@ public static class HostScenes
 		message(row, row, "buttonDidPress");
 		bookmarks.bookmarkPrefab = row;
 
-		message(button("CloseSettings", panel, "Close", 350, -280), panel, "smashPanel").AddComponent<BBCloseSettingsWindowAction>();
+		GameObject close = message(button("CloseSettings", panel, "Close", 350, -280), panel, "smashPanel");
+		close.AddComponent<BBCloseSettingsWindowAction>();
+		audio(close, clip("buttonClick", 0.2f), false);
+		close.AddComponent<BBSoundEffect>();
 		return panel;
 	}
 
@@ -870,7 +883,7 @@ public static class HostScenes
 		return usable;
 	}
 
-	/// <summary>The fight (GACombatController) on a sheet parked below the screen, sliding in (GACombatSheetSlider, BBCombatSheetSlider); its options panel (GACombatOptions) lists the usable items.</summary>
+	/// <summary>The fight (GACombatController) on a sheet parked below the screen, sliding in (GACombatSheetSlider, BBCombatSheetSlider); its options panel (GACombatOptions), collapsed until popped, lists the usable items.</summary>
 	static void combat()
 	{
 		GameObject sheet = obj("Combat", ui, 0, -1500);
@@ -891,12 +904,13 @@ public static class HostScenes
 		combat.battleViewer = obj("BattleViewer", sheet);
 		GameObject options = obj("CombatOptions", sheet, 0, 0);
 		options.transform.localPosition += new Vector3(0, 0, -5);
+		options.AddComponent<UIPanel>();
 		sprite("Background", options, "optionsFrame", 0, 0, 500, 400);
-		usableList(obj("Usable", options, 0, 120));
+		usableList(obj("Usable", options, 0, 120)).buttonPrefab.name = "CombatUsableItem";
 		GameObject close = message(button("CloseOptions", options, "Back to the fight", 0, -160), sheet, "closeOptions");
 		close.AddComponent<BBNotifyGACombatAction>().combatController = combat;
 		sheet.AddComponent<GACombatOptions>().optionsPanel = options;
-		options.SetActive(false);
+		options.transform.localScale = new Vector3(float.Epsilon, float.Epsilon, float.Epsilon);
 	}
 
 	static GACombatant combatant(string name, GameObject parent, float x, float y)

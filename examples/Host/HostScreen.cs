@@ -112,7 +112,7 @@ public static class HostScreen
 			return;
 		}
 		image(go);
-		if (go.GetComponent<Collider>() != null && onScreen(go))
+		if (go.GetComponent<Collider>() != null && go.GetComponent<Collider>().enabled && onScreen(go))
 		{
 			string caption = textUnder(t);
 			if (caption.Length == 0) caption = spriteUnder(t);

@@ -105,9 +105,11 @@ public static class Program
 		return float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out f) ? f : fallback;
 	}
 
-	/// <summary>A touch on the object's screen position: OnPress and OnClick as NGUI sends them, and doTouchUp as the raycast button sends it.</summary>
+	/// <summary>A touch on the object's screen position: OnPress and OnClick as NGUI sends them, and doTouchUp as the raycast button sends it. A disabled collider takes no touch.</summary>
 	public static void click(GameObject target)
 	{
+		Collider collider = target.GetComponent<Collider>();
+		if (collider != null && !collider.enabled) return;
 		Vector3 p = HostScreen.screenPosition(target);
 		UICamera.lastTouchPosition = new Vector2(p.x, p.y);
 		Engine.SetMouse(p, false);
