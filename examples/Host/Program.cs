@@ -105,7 +105,7 @@ public static class Program
 		return float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out f) ? f : fallback;
 	}
 
-	/// <summary>A touch on the object's screen position: OnPress and OnClick as NGUI sends them, and doTouchUp as the raycast button sends it. A disabled collider takes no touch.</summary>
+	/// <summary>A touch on the object's screen position: OnPress as NGUI sends it, doTouchUp as the raycast button sends it, then NGUI's OnClick. A disabled collider takes no touch.</summary>
 	public static void click(GameObject target)
 	{
 		Collider collider = target.GetComponent<Collider>();
@@ -115,9 +115,9 @@ public static class Program
 		Engine.SetMouse(p, false);
 		target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 		target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
-		target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-		if (target != null && target.GetComponent<BBStandaloneButton>() != null)
+		if (target.GetComponent<BBStandaloneButton>() != null)
 			target.SendMessage("doTouchUp", SendMessageOptions.DontRequireReceiver);
+		if (target != null) target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 	}
 
 	/// <summary>Press, one drag of (dx, dy) screen pixels, release where the finger ended.</summary>

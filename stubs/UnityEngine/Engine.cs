@@ -91,7 +91,7 @@ namespace UnityEngine
 			foreach (Invocation inv in invokes.Where(v => v.due <= time + 1e-5).OrderBy(v => v.due).ToList())
 			{
 				invokes.Remove(inv);
-				if (!inv.target.destroyed && inv.target.gameObject.activeInHierarchy) Call(inv.target, inv.method, null);
+				if (!inv.target.destroyed) Call(inv.target, inv.method, null);
 			}
 			Each("LateUpdate");
 			RunDestroys();
@@ -190,13 +190,13 @@ namespace UnityEngine
 
 		// ---- messages ----
 
-		static Dictionary<KeyValuePair<Type, string>, MethodInfo[]> methodCache = new Dictionary<KeyValuePair<Type, string>, MethodInfo[]>();
+		static Dictionary<(Type, string), MethodInfo[]> methodCache = new Dictionary<(Type, string), MethodInfo[]>();
 
 		/// The methods named `name` (at most one parameter) of the most derived class declaring one,
 		/// public or not; null when none. Unity's own classes are not searched.
 		internal static MethodInfo[] Methods(Type type, string name)
 		{
-			var key = new KeyValuePair<Type, string>(type, name);
+			var key = (type, name);
 			MethodInfo[] found;
 			if (methodCache.TryGetValue(key, out found)) return found;
 			for (Type t = type; found == null && t != null && t.Namespace != "UnityEngine"; t = t.BaseType)
