@@ -70,7 +70,7 @@ public class BBAchievementController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The stand-in's sign-in answers false; the saved counts are checked once it has answered.
+	/// Signs the local player in, then checks the saved counts for achievements.
 	/// </summary>
 	void startGamecenter() {
 		Social.localUser.Authenticate( ( bool success ) => {

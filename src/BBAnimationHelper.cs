@@ -54,7 +54,7 @@ public class BBAnimationHelper : MonoBehaviour {
 
 	public static void playOnNextFrame(MonoBehaviour host, Action action)
 	{
-		hostOrRunner(host).StartCoroutine(afterDelay(0f, action));
+		playAfterDelay(host, 0f, action);
 	}
 
 	/// <summary>
@@ -80,11 +80,7 @@ public class BBAnimationHelper : MonoBehaviour {
 
 	static IEnumerator afterDelay(float delay, Action action)
 	{
-		if (delay > 0f) {
-			yield return new WaitForSeconds(delay);
-		} else {
-			yield return null;
-		}
+		yield return new WaitForSeconds(delay);
 		action();
 	}
 

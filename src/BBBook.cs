@@ -66,7 +66,9 @@ public class BBBook
 				//find a unique set of items
 				string uniqueID = item["gameID"] as string;
 				if( foo.ContainsKey( uniqueID.ToLower() ) ) continue;
-				foo[uniqueID.ToLower()] = item;
+				// Items whose gameID is null would throw here; parseMeta only stores items that
+				// have one.
+				foo[uniqueID.ToLower()] = item;		
 				items.Add( item );
 			}
 		}

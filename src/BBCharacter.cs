@@ -268,13 +268,7 @@ public class BBCharacter
 
 	public ArrayList bookmarks()
 	{
-		ArrayList result = new ArrayList();
-		foreach (BBInventoryItem item in items) {
-			if (item.type == "bookmark") {
-				result.Add(item);
-			}
-		}
-		return result;
+		return BBInventorySorter.filteredList(this, new string[] {"bookmark"});
 	}
 
 	public void clearBookmarks()

@@ -89,7 +89,7 @@ public class BBConfigManager {
 
 	public bool containsKey(string key)
 	{
-		return tempConfig.ContainsKey(key) || bookConfig.ContainsKey(key) || gameConfig.ContainsKey(key) || baseConfig.ContainsKey(key);
+		return valueForKey(key) != null;
 	}
 
 	object valueForKey(string key)

@@ -13,7 +13,7 @@ public class BBInventoryCategory : MonoBehaviour
 	{
 	}
 
-	public virtual void handleEmpty()
+	public void handleEmpty()
 	{
 		listLabel.text = BBConfigManager.instance.stringForKey("inventory empty");
 	}

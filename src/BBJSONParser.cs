@@ -141,10 +141,8 @@ public static class BBJSONParser {
 				encodeValue(item, builder);
 			}
 			builder.Append(']');
-		} else if (value.GetType().IsPrimitive) {
-			builder.Append(Convert.ToString(value, CultureInfo.InvariantCulture));
 		} else {
-			encodeString(value.ToString(), builder);
+			builder.Append(Convert.ToString(value, CultureInfo.InvariantCulture));
 		}
 	}
 

@@ -28,7 +28,6 @@ public class BBMasterLayout : MonoBehaviour
 	BBSection section;
 	ArrayList pages = new ArrayList();
 	bool needsReflow;
-	BBSpacerController spacers;
 	Vector3 sectionEnd;
 
 	// The layout cursor: the page being filled, the top of the next line, the run of words gathered
@@ -52,7 +51,6 @@ public class BBMasterLayout : MonoBehaviour
 
 	void Start()
 	{
-		spacers = BBSpacerController.instance;
 		BBNotificationServer.instance.addObserver(gameObject, "BBUpdateFont");
 		reflowWithSection(BBGameController.instance.section);
 		pageFlipper.doSectionChangeFlip(false);
@@ -181,10 +179,7 @@ public class BBMasterLayout : MonoBehaviour
 			((BBLayoutPage)pages[i]).setVisible(i == index);
 		}
 
-		if (spacers == null)
-		{
-			return;
-		}
+		BBSpacerController spacers = BBSpacerController.instance;
 		spacers.clearSpacers(section.sectionID);
 		if (index == pageCount - 1)
 		{
@@ -419,36 +414,6 @@ public class BBMasterLayout : MonoBehaviour
 
 	public void startRoll(BBRollLink link)
 	{
-		beginRoll(link);
-	}
-
-	public void startLuckRoll(BBRollLink link)
-	{
-		beginRoll(link);
-	}
-
-	public void startStatRoll(BBRollLink link)
-	{
-		beginRoll(link);
-	}
-
-	public void startModRoll(BBRollLink link)
-	{
-		beginRoll(link);
-	}
-
-	public void startSkillRoll(BBRollLink link)
-	{
-		beginRoll(link);
-	}
-
-	public void startDifficultyCheck(BBRollLink link)
-	{
-		beginRoll(link);
-	}
-
-	void beginRoll(BBRollLink link)
-	{
 		rollingLink = link;
 		if (link.isSimpleRoll())
 		{
@@ -456,6 +421,31 @@ public class BBMasterLayout : MonoBehaviour
 			return;
 		}
 		BBUIPopupPanel.popupSingleButton(link.multipartRollPopupIntroContent(), link.multipartRollPopupIntroOKButton(), "throwDice", gameObject, false);
+	}
+
+	public void startLuckRoll(BBRollLink link)
+	{
+		startRoll(link);
+	}
+
+	public void startStatRoll(BBRollLink link)
+	{
+		startRoll(link);
+	}
+
+	public void startModRoll(BBRollLink link)
+	{
+		startRoll(link);
+	}
+
+	public void startSkillRoll(BBRollLink link)
+	{
+		startRoll(link);
+	}
+
+	public void startDifficultyCheck(BBRollLink link)
+	{
+		startRoll(link);
 	}
 
 	/// <summary>
@@ -522,23 +512,24 @@ public class BBMasterLayout : MonoBehaviour
 
 	public void startItemLink(BBPopupLink link)
 	{
-		beginPopup(link);
+		link.popupDelegate = gameObject;
+		link.doPopup();
 	}
 
 	public void startTrade(BBPopupLink link)
 	{
 		BBNotificationServer.instance.postNotification("BBPlayTradeSound");
-		beginPopup(link);
+		startItemLink(link);
 	}
 
 	public void startRiddleLink(BBPopupLink link)
 	{
-		beginPopup(link);
+		startItemLink(link);
 	}
 
 	public void startInputLink(BBPopupLink link)
 	{
-		beginPopup(link);
+		startItemLink(link);
 	}
 
 	/// <summary>
@@ -548,16 +539,10 @@ public class BBMasterLayout : MonoBehaviour
 	{
 		if (link is BBRollLink)
 		{
-			beginRoll((BBRollLink)link);
+			startRoll((BBRollLink)link);
 			return;
 		}
-		beginPopup((BBPopupLink)link);
-	}
-
-	void beginPopup(BBPopupLink link)
-	{
-		link.popupDelegate = gameObject;
-		link.doPopup();
+		startItemLink((BBPopupLink)link);
 	}
 
 	public void popupRollDidComplete()
@@ -569,23 +554,18 @@ public class BBMasterLayout : MonoBehaviour
 
 	public void startCombatRoll(BBCombatLink link)
 	{
-		beginCombat(link);
+		BBNotificationServer.instance.postNotification("BBCrossfadeToCombat");
+		GACombatController combat = FindObjectOfType(typeof(GACombatController)) as GACombatController;
+		combat.startCombat(link);
 	}
 
 	public void startFFCombatRoll(BBCombatLink link)
 	{
-		beginCombat(link);
+		startCombatRoll(link);
 	}
 
 	public void startZombieCombatRoll(BBCombatLink link)
 	{
-		beginCombat(link);
-	}
-
-	void beginCombat(BBCombatLink link)
-	{
-		BBNotificationServer.instance.postNotification("BBCrossfadeToCombat");
-		GACombatController combat = FindObjectOfType(typeof(GACombatController)) as GACombatController;
-		combat.startCombat(link);
+		startCombatRoll(link);
 	}
 }

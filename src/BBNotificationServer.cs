@@ -17,16 +17,13 @@ public class BBNotificationServer : MonoBehaviour {
 	bool didLateLoad;
 
 	/// <summary>
-	/// The scene's server, created when the scene has none.
+	/// The scene's server; null when the scene has none.
 	/// </summary>
 	public static BBNotificationServer instance
 	{
 		get {
 			if (sharedInstance == null) {
 				sharedInstance = FindObjectOfType(typeof(BBNotificationServer)) as BBNotificationServer;
-				if (sharedInstance == null) {
-					sharedInstance = new GameObject("BBNotificationServer").AddComponent<BBNotificationServer>();
-				}
 			}
 			return sharedInstance;
 		}

@@ -8,8 +8,7 @@ public class BBPopupFrame : MonoBehaviour {
 
 	public void startUnpop( GameObject container ) {
 		BBPopupper.lerpUnpop( container.transform );
-		// BBPopupper shrinks it over a quarter second.
-		Invoke( "finishUnpop" , 0.25f );
+		Invoke( "finishUnpop" , BBPopupper.popTime );
 	}
 
 	void finishUnpop() {

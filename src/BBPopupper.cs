@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public static class BBPopupper {
 
-	const float popTime = 0.25f;
+	public const float popTime = 0.25f;
 
 	public static void lerpPop(Transform target)
 	{

@@ -9,16 +9,11 @@ public static class BBResourceLoader
 {
 	static Texture placeholder;
 
-	public static void findFullRezImage(MonoBehaviour host, string imageName, Material target, float delay)
-	{
-		findFullRezImage(host, imageName, target, delay, false);
-	}
-
 	/// <summary>
 	/// After delay seconds (a coroutine on host, so it stops if host is hidden first) the image is put
 	/// on target; with isResourcePath the name is a path under Resources, not a book image.
 	/// </summary>
-	public static void findFullRezImage(MonoBehaviour host, string imageName, Material target, float delay, bool isResourcePath)
+	public static void findFullRezImage(MonoBehaviour host, string imageName, Material target, float delay, bool isResourcePath = false)
 	{
 		host.StartCoroutine(loadImage(imageName, target, delay, isResourcePath));
 	}
@@ -26,42 +21,29 @@ public static class BBResourceLoader
 	static IEnumerator loadImage(string imageName, Material target, float delay, bool isResourcePath)
 	{
 		yield return new WaitForSeconds(delay);
-
-		if (!isResourcePath)
-		{
-			target.mainTexture = imageWithName(imageName);
-			yield break;
-		}
-
-		Texture texture = Resources.Load(imageName) as Texture;
-		if (texture == null)
-		{
-			texture = placeholderTexture();
-		}
-		target.mainTexture = texture;
+		target.mainTexture = isResourcePath ? orPlaceholder(Resources.Load(imageName) as Texture) : imageWithName(imageName);
 	}
 
 	public static Texture imageWithName(string imageName)
 	{
 		BBBook book = BBGameController.instance.book;
-		Texture texture = Resources.Load(book.imagesDirectoryHighrez() + imageName) as Texture;
-		if (texture == null)
+		foreach (string folder in new string[] {book.imagesDirectoryHighrez(), book.imagesDirectory(), book.imagesDirectoryLowrez()})
 		{
-			texture = Resources.Load(book.imagesDirectory() + imageName) as Texture;
+			Texture texture = Resources.Load(folder + imageName) as Texture;
+			if (texture != null)
+			{
+				return texture;
+			}
 		}
-		if (texture == null)
-		{
-			texture = Resources.Load(book.imagesDirectoryLowrez() + imageName) as Texture;
-		}
-		if (texture == null)
-		{
-			texture = placeholderTexture();
-		}
-		return texture;
+		return orPlaceholder(null);
 	}
 
-	static Texture placeholderTexture()
+	static Texture orPlaceholder(Texture texture)
 	{
+		if (texture != null)
+		{
+			return texture;
+		}
 		if (placeholder == null)
 		{
 			placeholder = new Texture2D(2, 2);

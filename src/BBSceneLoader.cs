@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// On the object named "BBSceneLoader": fades the screen out with the scene's SimpleFader, when it
-/// has one, then loads the scene by name, or by sceneNumber when loadNumberedScene is set.
+/// On the object named "BBSceneLoader": fades the screen out with the scene's SimpleFader, then
+/// loads the scene by name, or by sceneNumber when loadNumberedScene is set.
 /// </summary>
 public class BBSceneLoader : MonoBehaviour
 {
@@ -15,14 +15,7 @@ public class BBSceneLoader : MonoBehaviour
 	{
 		sceneToLoad = sceneName;
 
-		GameObject faderObject = GameObject.Find("SimpleFader");
-		if (faderObject == null)
-		{
-			loadScene();
-			return;
-		}
-
-		BBSimpleFader fader = faderObject.GetComponent<BBSimpleFader>();
+		BBSimpleFader fader = GameObject.Find("SimpleFader").GetComponent<BBSimpleFader>();
 		fader.turnOnCamera();
 		fader.target = gameObject;
 		fader.action = "loadScene";

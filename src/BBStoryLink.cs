@@ -21,10 +21,7 @@ public class BBStoryLink
 	{
 		record = aRecord;
 		text = record["link"] as string;
-		if (record["sectionID"] != null)
-		{
-			sectionID = BBSystemHelper.intFromHashObject(record["sectionID"]);
-		}
+		sectionID = BBSystemHelper.intFromHashObject(record["sectionID"]);
 		displaySection = sectionID;
 	}
 

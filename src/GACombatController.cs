@@ -739,7 +739,7 @@ public class GACombatController : MonoBehaviour
 
 	public void combatOptionsDidClose()
 	{
-		// An item used from the options asked in this popup, so the turn is shown again.
+		// Using an item from the options changed this popup, so the turn is shown again.
 		BBUIPopupPanel.sharedPopupPanel.setPopupContents(rollStatusForAttack());
 		addAttackButton();
 		addFitnessButton();

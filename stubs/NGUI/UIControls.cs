@@ -56,28 +56,23 @@ public class UITable : MonoBehaviour
 	}
 }
 
-/// <summary>The typed text lives in the child UILabel's text.</summary>
+/// <summary>The typed text lives in the first child UILabel's text.</summary>
 public class UIInput : MonoBehaviour
 {
-	public UILabel label;
-
 	public string text
 	{
-		get { return findLabel() != null ? label.text : null; }
-		set { if (findLabel() != null) label.text = value; }
+		get { return label().text; }
+		set { label().text = value; }
 	}
 
-	UILabel findLabel()
+	UILabel label()
 	{
-		if (label == null)
+		foreach (Transform child in transform)
 		{
-			foreach (Transform child in transform)
-			{
-				label = child.gameObject.GetComponent<UILabel>();
-				if (label != null) break;
-			}
+			UILabel l = child.GetComponent<UILabel>();
+			if (l != null) return l;
 		}
-		return label;
+		return null;
 	}
 }
 
@@ -86,7 +81,7 @@ public class UIImageButton : MonoBehaviour
 	public UISprite target;
 }
 
-/// <summary>On OnClick sends functionName to target (its own object when null) with the button's GameObject.</summary>
+/// <summary>On OnClick sends functionName to target with the button's GameObject.</summary>
 public class UIButtonMessage : MonoBehaviour
 {
 	public GameObject target;
@@ -94,20 +89,16 @@ public class UIButtonMessage : MonoBehaviour
 
 	void OnClick()
 	{
-		if (!enabled || string.IsNullOrEmpty(functionName)) return;
-		GameObject receiver = target != null ? target : gameObject;
-		receiver.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+		target.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
 	}
 }
 
 /// <summary>
 /// Before Start, isChecked only stores the state. After Start, each change (from code or from an
-/// OnClick, which toggles it) sends functionName(isChecked) to eventReceiver (its own object by default).
+/// OnClick, which toggles it) sends OnActivate(isChecked) to its own object.
 /// </summary>
 public class UICheckbox : MonoBehaviour
 {
-	public GameObject eventReceiver;
-	public string functionName = "OnActivate";
 	bool mChecked;
 	bool mStarted;
 
@@ -118,20 +109,18 @@ public class UICheckbox : MonoBehaviour
 		{
 			if (mChecked == value) return;
 			mChecked = value;
-			if (mStarted && eventReceiver != null && !string.IsNullOrEmpty(functionName))
-				eventReceiver.SendMessage(functionName, mChecked, SendMessageOptions.DontRequireReceiver);
+			if (mStarted) SendMessage("OnActivate", mChecked, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 
 	void Start()
 	{
-		if (eventReceiver == null) eventReceiver = gameObject;
 		mStarted = true;
 	}
 
 	void OnClick()
 	{
-		if (enabled) isChecked = !isChecked;
+		isChecked = !isChecked;
 	}
 }
 

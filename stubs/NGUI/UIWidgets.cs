@@ -8,9 +8,6 @@ public abstract class UIWidget : MonoBehaviour
 
 	public Transform cachedTransform { get { return transform; } }
 
-	/// <summary>Size in the widget's own units; the transform's scale turns it into the parent's units.</summary>
-	public virtual Vector2 relativeSize { get { return Vector2.one; } }
-
 	/// <summary>Nothing is drawn, so only sprites change here (to their native size).</summary>
 	public virtual void MakePixelPerfect() {}
 
@@ -56,8 +53,8 @@ public class UILabel : UIWidget
 		}
 	}
 
-	/// <summary>Printed size of processedText in font units.</summary>
-	public override Vector2 relativeSize { get { return UIFont.measure(processedText); } }
+	/// <summary>Printed size of processedText in font units (localScale turns it into the parent's units).</summary>
+	public Vector2 relativeSize { get { return UIFont.measure(processedText); } }
 }
 
 public class UISprite : UIWidget
@@ -92,10 +89,10 @@ public class UITexture : UIWidget
 /// Colour codes are not stripped (no encoding).</summary>
 public class UIFont : MonoBehaviour
 {
-	public enum SymbolStyle { None, Uncolored, Colored }
+	public enum SymbolStyle { Uncolored }
 
-	public const float glyphWidth = 0.5f;
-	public const float lineHeight = 1f;
+	internal const float glyphWidth = 0.5f;
+	internal const float lineHeight = 1f;
 
 	/// <summary>Held only (BBMasterLayout sets the engine font here).</summary>
 	public Font dynamicFont;
@@ -105,7 +102,7 @@ public class UIFont : MonoBehaviour
 		return measure(text);
 	}
 
-	public static Vector2 measure(string text)
+	internal static Vector2 measure(string text)
 	{
 		string[] lines = (text == null ? "" : text).Split('\n');
 		int widest = 0;

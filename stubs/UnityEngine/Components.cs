@@ -7,7 +7,6 @@ namespace UnityEngine
 	{
 		Material mMaterial;
 		bool own;
-		public bool enabled = true;
 
 		/// This renderer's own copy, made on first get.
 		public Material material
@@ -31,8 +30,8 @@ namespace UnityEngine
 
 	public class Texture : Object
 	{
-		public int width { get; set; }
-		public int height { get; set; }
+		public int width { get; protected set; }
+		public int height { get; protected set; }
 	}
 
 	public class Texture2D : Texture
@@ -57,10 +56,10 @@ namespace UnityEngine
 		public TextAsset(string text) { this.text = text; }
 	}
 
-	public class Collider : Component
+	public abstract class Collider : Component
 	{
 		public bool enabled = true;
-		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.Abs(transform.lossyScale)); } }
+		public abstract Bounds bounds { get; }
 	}
 
 	public class BoxCollider : Collider
@@ -79,8 +78,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize { get; set; } = 1f;
-		public bool orthographic { get; set; } = true;
-		public int cullingMask { get; set; } = -1;
 		public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 
 		public static Camera main
@@ -101,7 +98,7 @@ namespace UnityEngine
 			Vector3 c = transform.position;
 			return new Vector3(c.x + (p.x - middle.x) / unit, c.y + (p.y - middle.y) / unit, c.z + p.z);
 		}
-		public Ray ScreenPointToRay(Vector3 p) { return new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, 0f)), Vector3.forward); }
+		public Ray ScreenPointToRay(Vector3 p) { return new Ray { origin = ScreenToWorldPoint(new Vector3(p.x, p.y, 0f)) }; }
 	}
 
 	public class AudioSource : Behaviour

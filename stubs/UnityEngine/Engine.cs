@@ -40,7 +40,7 @@ namespace UnityEngine
 			Application.persistentDataPath = dataPath ?? Application.DefaultDataPath();
 			PlayerPrefs.Load();
 			Input.Clear();
-			Random.seed = 0;
+			Random.rng = new System.Random(0);
 			Resources.Clear();
 		}
 
@@ -49,7 +49,6 @@ namespace UnityEngine
 		internal static void LoadLevel(string name)
 		{
 			foreach (var s in scenes) if (s.Value.Key == name) { LoadLevel(s.Key); return; }
-			foreach (var s in scenes) if (string.Equals(s.Value.Key, name, StringComparison.OrdinalIgnoreCase)) { LoadLevel(s.Key); return; }
 			Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
 		}
 
@@ -104,7 +103,7 @@ namespace UnityEngine
 		public static void PressKey(KeyCode k) { Input.keys[k] = frame + 1; }
 		/// The touches Input reports during the next frame.
 		public static void SetTouches(params Touch[] touches) { Input.touches = touches; Input.touchFrame = frame + 1; }
-		public static void Seed(int seed) { Random.seed = seed; }
+		public static void Seed(int seed) { Random.rng = new System.Random(seed); }
 
 		/// Marks a GameObject as an asset (a prefab): it stays out of the scene (no messages, not found,
 		/// kept across loads) while its clones made by Instantiate are live.
@@ -139,7 +138,7 @@ namespace UnityEngine
 
 		internal static void DestroyNow(Object o)
 		{
-			if ((object)o == null || o.destroyed || o is Transform) return;
+			if (o.destroyed) return;
 			GameObject go = o as GameObject;
 			Component comp = o as Component;
 			if (go != null)
@@ -203,7 +202,7 @@ namespace UnityEngine
 			{
 				var list = new List<MethodInfo>();
 				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (m.Name == name && !m.IsGenericMethodDefinition && m.GetParameters().Length <= 1) list.Add(m);
+					if (m.Name == name && m.GetParameters().Length <= 1) list.Add(m);
 				if (list.Count > 0) found = list.ToArray();
 			}
 			return methodCache[key] = found;
@@ -255,13 +254,10 @@ namespace UnityEngine
 			return got;
 		}
 
-		/// A method returning IEnumerator (e.g. `IEnumerator Start()`) runs as a coroutine.
 		internal static void Call(object target, MethodInfo m, object[] args)
 		{
-			object r = null;
-			try { r = m.Invoke(target, args); }
+			try { m.Invoke(target, args); }
 			catch (TargetInvocationException e) { Fail(e.InnerException); }
-			if (r is IEnumerator && target is MonoBehaviour) StartCoroutine((MonoBehaviour)target, (IEnumerator)r, null);
 		}
 
 		internal static void Fail(Exception e)
@@ -272,9 +268,9 @@ namespace UnityEngine
 	}
 
 	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, IPhonePlayer = 8, Android = 11 }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276 }
+	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
+	public enum TouchPhase { Began, Moved, Ended }
+	public enum KeyCode { Escape = 27 }
 
 	/// Deterministic: every frame lasts Engine.frameTime.
 	public static class Time
@@ -283,7 +279,6 @@ namespace UnityEngine
 		public static float deltaTime { get { return Engine.frameTime; } }
 		public static float realtimeSinceStartup { get { return (float)Engine.time; } }
 		public static float timeSinceLevelLoad { get { return (float)(Engine.time - Engine.levelTime); } }
-		public static int frameCount { get { return Engine.frame; } }
 	}
 
 	public static class Application
@@ -348,7 +343,7 @@ namespace UnityEngine
 	public static class Physics
 	{
 		/// 2D test: the nearest active BoxCollider (on a layer in layerMask) whose bounds hold the ray's x,y.
-		public static bool Raycast(Ray ray, out RaycastHit hit, float distance = float.PositiveInfinity, int layerMask = -1)
+		public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask)
 		{
 			hit = new RaycastHit();
 			float best = float.PositiveInfinity;
@@ -364,23 +359,17 @@ namespace UnityEngine
 					float d = b.center.z - o.z;
 					if (o.x < b.min.x || o.x > b.max.x || o.y < b.min.y || o.y > b.max.y || d > distance || d >= best) continue;
 					best = d;
-					hit.collider = box;
-					hit.distance = d;
-					hit.point = new Vector3(o.x, o.y, b.center.z);
+					hit.transform = box.transform;
 				}
 			}
-			return hit.collider != null;
+			return hit.transform != null;
 		}
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) { Engine.Log.WriteLine(message == null ? "Null" : message.ToString()); }
-		public static void Log(object message, Object context) { Log(message); }
-		public static void LogWarning(object message) { Engine.Log.WriteLine("Warning: " + message); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Engine.Log.WriteLine("Error: " + message); }
-		public static void LogError(object message, Object context) { LogError(message); }
 	}
 
 	/// Draws nothing.
@@ -391,22 +380,13 @@ namespace UnityEngine
 		public static void DrawLine(Vector3 from, Vector3 to) { }
 	}
 
+	/// No player is ever signed in.
 	public static class Social
 	{
-		class LocalUser : SocialPlatforms.ILocalUser
+		public class LocalUser
 		{
 			public void Authenticate(Action<bool> callback) { callback(false); }
-			public bool authenticated { get { return false; } }
 		}
-		public static SocialPlatforms.ILocalUser localUser { get; } = new LocalUser();
-	}
-}
-
-namespace UnityEngine.SocialPlatforms
-{
-	public interface ILocalUser
-	{
-		void Authenticate(System.Action<bool> callback);
-		bool authenticated { get; }
+		public static readonly LocalUser localUser = new LocalUser();
 	}
 }

@@ -13,19 +13,16 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
-		public GameObject(string name, params Type[] components)
+		public GameObject(string name)
 		{
 			this.name = name;
 			mTransform = new Transform();
 			mTransform.mGameObject = this;
-			this.components.Add(mTransform);
+			components.Add(mTransform);
 			Engine.objects.Add(this);
-			foreach (Type t in components) AddComponent(t);
 		}
 
 		public Transform transform { get { return mTransform; } }
-		public GameObject gameObject { get { return this; } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
@@ -67,43 +64,35 @@ namespace UnityEngine
 			foreach (Component c in components) if (type.IsInstanceOfType(c)) return c;
 			return null;
 		}
-		/// By class name, matching subclasses too.
+		/// By class name.
 		public Component GetComponent(string type)
 		{
-			foreach (Component c in components)
-				for (Type t = c.GetType(); t != null; t = t.BaseType) if (t.Name == type) return c;
+			foreach (Component c in components) if (c.GetType().Name == type) return c;
 			return null;
-		}
-		public T[] GetComponents<T>()
-		{
-			List<T> l = new List<T>();
-			foreach (Component c in components) if (c is T) l.Add((T)(object)c);
-			return l.ToArray();
 		}
 		public T GetComponentInChildren<T>()
 		{
 			T[] a = GetComponentsInChildren<T>();
 			return a.Length > 0 ? a[0] : default(T);
 		}
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+		/// This object's and its active descendants'.
+		public T[] GetComponentsInChildren<T>()
 		{
 			List<T> l = new List<T>();
-			Collect(this, l, includeInactive);
+			Collect(this, l);
 			return l.ToArray();
 		}
-		static void Collect<T>(GameObject go, List<T> l, bool includeInactive)
+		static void Collect<T>(GameObject go, List<T> l)
 		{
-			if (!includeInactive && !go.activeInHierarchy) return;
-			l.AddRange(go.GetComponents<T>());
-			foreach (Transform t in go.mTransform.children) Collect(t.gameObject, l, includeInactive);
+			if (!go.activeInHierarchy) return;
+			foreach (Component c in go.components) if (c is T) l.Add((T)(object)c);
+			foreach (Transform t in go.mTransform.children) Collect(t.gameObject, l);
 		}
 
 		public void SendMessage(string method) { Engine.Send(this, method, Engine.NoArg, SendMessageOptions.RequireReceiver, false); }
 		public void SendMessage(string method, object value) { Engine.Send(this, method, value, SendMessageOptions.RequireReceiver, false); }
 		public void SendMessage(string method, SendMessageOptions options) { Engine.Send(this, method, Engine.NoArg, options, false); }
 		public void SendMessage(string method, object value, SendMessageOptions options) { Engine.Send(this, method, value, options, false); }
-		public void BroadcastMessage(string method) { Engine.Send(this, method, Engine.NoArg, SendMessageOptions.RequireReceiver, true); }
-		public void BroadcastMessage(string method, object value) { Engine.Send(this, method, value, SendMessageOptions.RequireReceiver, true); }
 		public void BroadcastMessage(string method, SendMessageOptions options) { Engine.Send(this, method, Engine.NoArg, options, true); }
 		public void BroadcastMessage(string method, object value, SendMessageOptions options) { Engine.Send(this, method, value, options, true); }
 
@@ -118,6 +107,5 @@ namespace UnityEngine
 			foreach (GameObject go in Engine.objects) if (go.tag == tag && go.activeInHierarchy) return go;
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 	}
 }

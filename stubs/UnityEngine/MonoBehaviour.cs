@@ -66,25 +66,19 @@ namespace UnityEngine
 		internal bool done;
 		int resumeFrame;
 		double resumeTime;
-		Coroutine waitFor;
 
-		internal bool ready { get { return Engine.frame >= resumeFrame && Engine.time + 1e-5 >= resumeTime && (waitFor == null || waitFor.done); } }
+		internal bool ready { get { return Engine.frame >= resumeFrame && Engine.time + 1e-5 >= resumeTime; } }
 
-		/// Runs the body to its next yield: null (or anything else) waits a frame, WaitForSeconds
-		/// waits that long, a nested IEnumerator/Coroutine waits for that routine to end.
+		/// Runs the body to its next yield: WaitForSeconds waits that long, anything else a frame.
 		internal void Advance()
 		{
 			bool more;
 			try { more = routine.MoveNext(); }
 			catch (System.Exception e) { Engine.Fail(e); more = false; }
 			if (!more) { done = true; return; }
-			object y = routine.Current;
+			WaitForSeconds w = routine.Current as WaitForSeconds;
 			resumeFrame = Engine.frame + 1;
-			resumeTime = 0;
-			waitFor = null;
-			if (y is WaitForSeconds) resumeTime = Engine.time + ((WaitForSeconds)y).seconds;
-			else if (y is Coroutine) waitFor = (Coroutine)y;
-			else if (y is IEnumerator) waitFor = Engine.StartCoroutine(owner, (IEnumerator)y, null);
+			resumeTime = w == null ? 0 : Engine.time + w.seconds;
 		}
 	}
 }

@@ -18,8 +18,6 @@ namespace UnityEngine
 		}
 
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
-		public override bool Equals(object o) { return ReferenceEquals(this, o); }
-		public override int GetHashCode() { return base.GetHashCode(); }
 
 		// A destroyed object compares equal to null, as in Unity.
 		public static bool operator ==(Object a, Object b)
@@ -28,17 +26,11 @@ namespace UnityEngine
 			return an || bn ? an && bn : ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public static implicit operator bool(Object o) { return o != null; }
 
 		public static void Destroy(Object obj, float t = 0f) { if ((object)obj != null) Engine.destroys.Add(new KeyValuePair<Object, double>(obj, Engine.time + t)); }
-		public static void DestroyObject(Object obj, float t = 0f) { Destroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
+		public static void DestroyObject(Object obj) { Destroy(obj); }
 
-		public static void DontDestroyOnLoad(Object obj)
-		{
-			GameObject go = obj as GameObject ?? ((Component)obj).gameObject;
-			go.transform.root.gameObject.kept = true;
-		}
+		public static void DontDestroyOnLoad(Object obj) { ((GameObject)obj).transform.root.gameObject.kept = true; }
 
 		public static Object FindObjectOfType(Type type)
 		{
@@ -67,16 +59,12 @@ namespace UnityEngine
 
 		internal Object Copy() { Object o = (Object)MemberwiseClone(); o.destroyed = false; return o; }
 
-		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-
 		/// Clones a whole GameObject hierarchy: each component is copied field by field, then every
 		/// reference (also inside arrays and lists) to an object of the source hierarchy is re-pointed
 		/// to its clone. The clone's Awake/OnEnable run here when it is active; Start runs later.
 		public static Object Instantiate(Object original)
 		{
-			Component comp = original as Component;
-			GameObject src = comp != null ? comp.gameObject : original as GameObject;
-			if (src == null) return original.Copy();
+			GameObject src = (GameObject)original;
 			Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			CloneTree(src, map);
 			foreach (object clone in new List<object>(map.Values)) Remap(clone, map);
@@ -85,7 +73,7 @@ namespace UnityEngine
 			root.transform.localPosition = src.transform.position;
 			root.name = src.name + "(Clone)";
 			if (root.activeInHierarchy) Engine.Activate(root);
-			return comp != null ? (Object)map[comp] : root;
+			return root;
 		}
 
 		static void CloneTree(GameObject go, Dictionary<object, object> map)
@@ -133,12 +121,6 @@ namespace UnityEngine
 					foreach (object e in (IList)v) l.Add(e != null && map.TryGetValue(e, out m) ? m : e);
 					nv = l;
 				}
-				else if (v is IDictionary && v.GetType().GetConstructor(Type.EmptyTypes) != null)
-				{
-					IDictionary d = (IDictionary)Activator.CreateInstance(v.GetType());
-					foreach (DictionaryEntry e in (IDictionary)v) d[e.Key] = e.Value != null && map.TryGetValue(e.Value, out m) ? m : e.Value;
-					nv = d;
-				}
 				if (nv != v) f.SetValue(o, nv);
 			}
 		}
@@ -150,7 +132,6 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return mGameObject; } }
 		public Transform transform { get { return mGameObject.transform; } }
-		public string tag { get { return mGameObject.tag; } set { mGameObject.tag = value; } }
 		public Renderer renderer { get { return mGameObject.renderer; } }
 		public AudioSource audio { get { return mGameObject.audio; } }
 		public Collider collider { get { return mGameObject.collider; } }
@@ -160,18 +141,12 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return mGameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return mGameObject.GetComponent(type); }
-		public Component GetComponent(string type) { return mGameObject.GetComponent(type); }
-		public T[] GetComponents<T>() { return mGameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return mGameObject.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return mGameObject.GetComponentsInChildren<T>(includeInactive); }
 
 		public void SendMessage(string method) { mGameObject.SendMessage(method); }
 		public void SendMessage(string method, object value) { mGameObject.SendMessage(method, value); }
 		public void SendMessage(string method, SendMessageOptions options) { mGameObject.SendMessage(method, options); }
 		public void SendMessage(string method, object value, SendMessageOptions options) { mGameObject.SendMessage(method, value, options); }
-		public void BroadcastMessage(string method) { mGameObject.BroadcastMessage(method); }
-		public void BroadcastMessage(string method, object value) { mGameObject.BroadcastMessage(method, value); }
 		public void BroadcastMessage(string method, SendMessageOptions options) { mGameObject.BroadcastMessage(method, options); }
-		public void BroadcastMessage(string method, object value, SendMessageOptions options) { mGameObject.BroadcastMessage(method, value, options); }
 	}
 }

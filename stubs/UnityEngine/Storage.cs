@@ -34,7 +34,6 @@ namespace UnityEngine
 		public static void SetString(string key, string value) { Forget(key); S.strings[key] = value; Save(); }
 		public static bool HasKey(string key) { return S.ints.ContainsKey(key) || S.floats.ContainsKey(key) || S.strings.ContainsKey(key); }
 		public static void DeleteKey(string key) { Forget(key); Save(); }
-		public static void DeleteAll() { store = new Store(); Save(); }
 		static void Forget(string key) { S.ints.Remove(key); S.floats.Remove(key); S.strings.Remove(key); }
 	}
 
@@ -83,7 +82,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
 		public static void UnloadUnusedAssets() { }
 
 		static AudioClip Clip(string f)

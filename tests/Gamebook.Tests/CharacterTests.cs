@@ -98,15 +98,18 @@ public class CharacterTests
 	}
 
 	[Fact]
-	public void EnteringSectionChangesCharacterAndAutosavesItsStep()
+	public void EnteringSectionChangesCharacterAndAutosavesItUnderItsStep()
 	{
 		Game.toFirstSection();
 		Game.run("click Autoplay_activeLink#3", "click Autoplay_activeLink#6");
 		Assert.Equal(8, Game.character.inventoryItemQuantity("life"));
 		Assert.Equal(new Vector2(120, 80), Game.character.mapPosition);
-		BBCharacter step = saved(BBSaveGamesController.saveNameForBackStep(3));
+		BBSaveGamesController saves = BBGameController.instance.saveGameController;
+		Assert.True(saves.saveGames.Contains("BBAutosaveBookmarkStep_1"));
+		BBCharacter step = saved("BBAutosaveBookmarkStep_3");
 		Assert.Equal(8, step.currentSectionID);
 		Assert.Equal(8, step.inventoryItemQuantity("life"));
+		Assert.Empty(saves.saveGameNames());
 		Assert.Equal(3, autosaved().stepNumber());
 		Game.noExceptions();
 	}
@@ -145,10 +148,13 @@ public class CharacterTests
 	}
 
 	[Fact]
-	public void OldCharactersAreRescuedIntoSaves()
+	public void OldCharactersAreRescuedIntoSavesOnlyOnce()
 	{
 		Game.start();
+		Assert.True(PlayerPrefs.HasKey("BBHasRescuedCharacters"));
 		writeOldSaves(oldSaves);
+		Program.start(Game.dataPath);
+		Assert.Null(autosaved());
 		PlayerPrefs.DeleteKey("BBHasRescuedCharacters");
 		Program.start(Game.dataPath);
 		Assert.True(BBGameController.instance.saveGameController.saveGameNames().Contains("Old mark"));
@@ -156,6 +162,9 @@ public class CharacterTests
 		Assert.Equal(8, Game.character.inventoryItemQuantity("life"));
 		Assert.Equal("Sword", Game.character.inventoryItem("sword").name);
 		Assert.Equal(9, saved("Old mark").inventoryItemQuantity("life"));
+		writeOldSaves(oldSaves.Replace("\"sectionID\":3", "\"sectionID\":5"));
+		Program.start(Game.dataPath);
+		Assert.Equal(3, autosaved().currentSectionID);
 		Game.noExceptions();
 	}
 
@@ -297,40 +306,5 @@ public class CharacterTests
 		saves.useNextBookmarkForCharacter(Game.character, 9);
 		Assert.Equal(new ArrayList { "Section 14", "Section 14 #2", "Section 14 #3", "Section 9" }, saves.saveGameNames());
 		Assert.Equal(0, PlayerPrefs.GetInt("BBUnusedBookmarkCount"));
-	}
-
-	[Fact]
-	public void BackStepsLoadTheSavesNamedByStep()
-	{
-		Game.toFirstSection();
-		Game.run("click Autoplay_activeLink#3", "click Autoplay_activeLink#6");
-		BBSaveGamesController saves = BBGameController.instance.saveGameController;
-		Assert.True(saves.saveGames.Contains("BBAutosaveBookmarkStep_1"));
-		Assert.True(saves.saveGames.Contains("BBAutosaveBookmarkStep_3"));
-		Assert.Empty(saves.saveGameNames());
-		BBGameController.instance.goBackOneStep();
-		Assert.Equal(2, Game.character.currentSectionID);
-		Assert.Equal(10, Game.character.inventoryItemQuantity("life"));
-		Assert.Equal(2, autosaved().stepNumber());
-		BBGameController.instance.goBackOneStep();
-		BBGameController.instance.goBackOneStep();
-		Assert.Equal(1, Game.character.stepNumber());
-		Assert.Equal(1, BBGameController.instance.section.sectionID);
-		Assert.True(Game.character.carryingItem("CharacterFullyCreated"));
-	}
-
-	[Fact]
-	public void OldSavesAreRescuedOnlyOnce()
-	{
-		Game.start();
-		Assert.True(PlayerPrefs.HasKey("BBHasRescuedCharacters"));
-		writeOldSaves(oldSaves);
-		Program.start(Game.dataPath);
-		Assert.Null(autosaved());
-		PlayerPrefs.DeleteKey("BBHasRescuedCharacters");
-		Program.start(Game.dataPath);
-		writeOldSaves(oldSaves.Replace("\"sectionID\":3", "\"sectionID\":5"));
-		Program.start(Game.dataPath);
-		Assert.Equal(3, autosaved().currentSectionID);
 	}
 }

@@ -94,11 +94,12 @@ public class CombatTests
 	static string toEnd(ref string screen)
 	{
 		List<string> turns = new List<string>();
-		while (true) {
+		for (int i = 0; i < 200; i++) {
 			foreach (Match m in Regex.Matches(screen, @"(?m)^(?:popup: |  )([^\[\n]*(?:attack|defend|Defend)[^\n]*)$")) turns.Add(m.Groups[1].Value);
 			if (screen.Contains("[0] Continue")) return string.Join(" | ", turns);
 			screen = Game.run("click 0");
 		}
+		throw new Xunit.Sdk.XunitException("The fight never ended.");
 	}
 
 	static string endFight(string screen, string link, string outcome)

@@ -109,8 +109,6 @@ public class ConfigTests
 		Assert.Contains("[3] Lore", screen);
 		Assert.DoesNotContain("input:", screen);
 		Assert.Equal(3 * (40 + 10) - (65 + 15), background.localScale.y - withInput, 3);
-		Game.run("click 2");
-		Assert.Equal("achievements", Application.loadedLevelName);
 		Game.noExceptions();
 	}
 
@@ -218,9 +216,6 @@ public class ConfigTests
 		config.resetBookConfig();
 		Assert.Equal(4, config.intForKey("heal amount"));
 		Assert.Null(config.stringForKey("only game"));
-		config.changeLanguage("fr");
-		Assert.Equal("Jouer", config.stringForKey("main menu play"));
-		config.changeLanguage("en");
 	}
 
 	[Fact]

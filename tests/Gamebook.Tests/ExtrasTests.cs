@@ -71,19 +71,6 @@ public class ExtrasTests
 	}
 
 	[Fact]
-	public void ThreeSixesThrownGainTheLuckyRoller()
-	{
-		Game.toFirstSection();
-		Game.run("click Autoplay_activeLink#3", "click Autoplay_activeLink#2");
-		Engine.Seed(79);
-		string rolled = Game.run("click Autoplay_activeLink#2");
-		Assert.Contains("You rolled 18.", rolled);
-		Assert.Contains("Achievement gained: Lucky Roller", rolled);
-		Assert.True(has("luckyRoller"));
-		Game.noExceptions();
-	}
-
-	[Fact]
 	public void SeeingAnImageGainsItsAchievementWithoutAPopup()
 	{
 		Game.toFirstSection();
@@ -221,16 +208,10 @@ public class ExtrasTests
 	}
 
 	[Fact]
-	public void TallyMarksShowTheStoredBodyCount()
+	public void TallyMarksBreakTheBodyCountInto500s50s5sAndTheRest()
 	{
 		extrasWith("goblinFightWIN", 13, 2);
 		Assert.Equal("mark5,mark5,mark3", marks());
-		Game.noExceptions();
-	}
-
-	[Fact]
-	public void TallyUses500sFrom1000And50sFrom200()
-	{
 		extrasWith("goblinFightWIN", 1200, 2);
 		Assert.Equal("mark500,mark500,mark50" + new string('x', 9).Replace("x", ",mark5"), marks());
 		extrasWith("goblinFightWIN", 230, 2);

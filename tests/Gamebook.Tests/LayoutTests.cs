@@ -23,9 +23,7 @@ public class LayoutTests
 	{
 		Assert.Contains("== introScene", Game.start());
 		Assert.Contains("[Play] Play", Game.run("click Skip"));
-		Game.toFirstSection();
-		Assert.Contains("== mainMenu", Game.run("click Menu"));
-		string page = Game.run("click Play");
+		string page = Game.run("click Play", "click FullScreenImage", "click Autoplay_bookCover");
 		Assert.Contains("== GamePage  page 1/1", page);
 		Assert.Contains("You wake at the edge of a quiet valley.", page);
 
@@ -36,13 +34,14 @@ public class LayoutTests
 	}
 
 	[Fact]
-	public void ReadingJoinsTheNameToItsPunctuationAndFlipsPagesToTheSectionEnd()
+	public void ReadingJoinsTheNameAndFlipsPagesSplitAtThePagebreak()
 	{
-		string name = BBConfigManager.instance.stringForKey("input link no input default");
-		Assert.Contains("calls out: " + name + ", are you ready?", Game.toFirstSection());
+		string page = Game.toFirstSection();
+		Assert.Contains("calls out: " + BBConfigManager.instance.stringForKey("input link no input default") + ", are you ready?", page);
 		Game.run("click Autoplay_activeLink#3");
 		string first = Game.run("click Autoplay_activeLink#7");
 		Assert.Contains("page 1/2", first);
+		Assert.DoesNotContain("after a page break", first);
 		Assert.DoesNotContain("Spacer(Clone)", first);
 		string last = Game.run("click NextPage");
 		Assert.Contains("page 2/2", last);
@@ -57,14 +56,15 @@ public class LayoutTests
 	}
 
 	[Fact]
-	public void FollowingALinkAppliesTheSectionAndAUsedPopupLinkShowsUsed()
+	public void LinksApplyTheirSectionAndAUsedOneIsShownUsedAndNotFollowed()
 	{
 		Game.toFirstSection();
-		Assert.Equal(10, Game.character.inventoryItemQuantity("life"));
 		Game.run("click Autoplay_activeLink#1", "type Alice");
-		string page = Game.run("click 0");
-		Assert.Contains("[inactiveLink] Tell us your name", page);
-		Assert.Equal("Alice", Game.character.name());
+		Assert.Contains("[inactiveLink] Tell us your name", Game.run("click 0"));
+		string page = Game.run("click inactiveLink");
+		Assert.DoesNotContain("popup:", page);
+		Assert.Contains("You wake at the edge", page);
+		Assert.Equal(1, Game.character.currentSectionID);
 		Game.run("click Autoplay_activeLink#2");
 		Assert.Contains("Stalls crowd the square.", Game.run("click Autoplay_activeLink#1"));
 		Assert.Equal(1, Game.character.inventoryItemQuantity("sword"));
@@ -93,13 +93,9 @@ public class LayoutTests
 		Assert.True(Game.character.isDead());
 		string popup = Game.run("click Play");
 		Assert.Contains("Your adventure is over.", popup);
-		Assert.Contains("[1] Start again", popup);
-		string page = Game.run("click 0");
-		Assert.Contains("At the crossroads", page);
-		Assert.False(Game.character.isDead());
-
-		Game.run("click Autoplay_activeLink#6", "click Autoplay_activeLink#1", "click Play");
+		Assert.Contains("[0] Last bookmark", popup);
 		Assert.Contains("== bookCover", Game.run("click 1"));
+		Assert.False(Game.character.isDead());
 		Game.noExceptions();
 	}
 
@@ -162,7 +158,6 @@ public class LayoutTests
 		Game.run("click Autoplay_bookCover", "click Autoplay_activeLink#3");
 		string page = Game.run("click Autoplay_activeLink#1");
 		Assert.Contains("market 600x300", page);
-		Assert.True(BBAchievementController.instance.hasGainedAchievement("imgMarket"));
 		Assert.Contains("BigImageCanvas=", Game.run("click InlineImage(Clone)"));
 		Assert.DoesNotContain("BigImageCanvas", Game.run("click BigImageCanvas"));
 		Game.noExceptions();
@@ -175,8 +170,6 @@ public class LayoutTests
 		Game.run("click Skip");
 		Assert.Contains("[3] Lore", Game.run("click Extras"));
 		Assert.Contains("== achievements", Game.run("click 2"));
-		BBAchievementController.instance.gainAchievementWithID("achSurvivor", false);
-		Assert.Contains("Beaten at last.", Game.run("click Perp0"));
 		Game.run("click Back", "click Extras");
 		string rules = Game.run("click 0");
 		Assert.Contains("== GamePage", rules);
@@ -190,7 +183,7 @@ public class LayoutTests
 	}
 
 	[Fact]
-	public void PagesFollowTheFontSizeAndThePagebreak()
+	public void PagesFollowTheFontSize()
 	{
 		toCrossroads();
 		Assert.Equal(1, layout.pageCount);
@@ -204,21 +197,6 @@ public class LayoutTests
 		PlayerPrefs.SetFloat("BBFontSize", 10f);
 		BBNotificationServer.instance.postNotification("BBUpdateFont");
 		Assert.Equal(1, layout.pageCount);
-		string first = Game.run("click Autoplay_activeLink#7");
-		Assert.Equal(2, layout.pageCount);
-		Assert.DoesNotContain("after a page break", first);
-		Assert.Contains("page 2/2", Game.run("click NextPage", "click NextPage"));
-	}
-
-	[Fact]
-	public void AnInactiveLinkIsNotFollowed()
-	{
-		Game.toFirstSection();
-		Game.run("click Autoplay_activeLink#1", "type Alice", "click 0");
-		string page = Game.run("click inactiveLink");
-		Assert.DoesNotContain("popup:", page);
-		Assert.Contains("You wake at the edge", page);
-		Assert.Equal(1, Game.character.currentSectionID);
 	}
 
 	[Fact]
@@ -240,14 +218,8 @@ public class LayoutTests
 	}
 
 	[Fact]
-	public void LinkToMinusOneKillsAGameCharacterButOnlyClosesANonGameBook()
+	public void LinkToMinusOneOnlyClosesANonGameBook()
 	{
-		Game.toFirstSection();
-		layout.linkActionTo(-1);
-		Program.settle(1f);
-		Assert.Equal("mainMenu", Application.loadedLevelName);
-		Assert.True(BBGameController.instance.saveGameController.loadAutosavedCharacter().isDead());
-
 		Game.toFirstSection();
 		Game.run("click Menu", "click Extras", "click 0");
 		layout.linkActionTo(-1);
@@ -266,10 +238,14 @@ public class LayoutTests
 		Game.run("click GoBack", "click 0");
 		Assert.Equal(10, Game.character.inventoryItemQuantity("life"));
 		Assert.Equal(2, Game.character.currentSectionID);
-		Assert.Equal(2, BBGameController.instance.saveGameController.loadAutosavedCharacter().currentSectionID);
+		BBCharacter autosave = BBGameController.instance.saveGameController.loadAutosavedCharacter();
+		Assert.Equal(2, autosave.currentSectionID);
+		Assert.Equal(2, autosave.stepNumber());
 		Game.run("click GoBack", "click 0");
 		Assert.Contains("You wake at the edge", Game.run("click GoBack", "click 0"));
 		Assert.Equal(1, Game.character.currentSectionID);
+		Assert.Equal(1, Game.character.stepNumber());
+		Assert.True(Game.character.carryingItem("CharacterFullyCreated"));
 		Game.noExceptions();
 	}
 

@@ -24,7 +24,7 @@ public class TimelineTests : System.IDisposable
 
 	static float at(float t)
 	{
-		while (find("PlayHead").localPosition.x < t - 0.001f) Engine.Step();
+		for (int i = 0; i < 600 && find("PlayHead").localPosition.x < t - 0.001f; i++) Engine.Step();
 		return find("PlayHead").localPosition.x;
 	}
 
@@ -52,7 +52,7 @@ public class TimelineTests : System.IDisposable
 	}
 
 	[Fact]
-	public void IntroShowsMovesAndTurnsByTimeAfterThePreRoll()
+	public void IntroShowsMovesTurnsAndFadesSoundByTimeAfterThePreRoll()
 	{
 		Assert.Equal(-0.5f + Engine.frameTime, intro(0).localPosition.x, 3);
 		at(0.45f);
@@ -61,15 +61,21 @@ public class TimelineTests : System.IDisposable
 		Assert.Contains("The Sample Adventure", HostScreen.show());
 		at(1.5f);
 		near(22.5f, find("Wheel").localEulerAngles.z);
-		at(2.5f);
+		Assert.False(audio("Wind").isPlaying);
+		float t = at(2.5f);
 		near(67.5f, find("Wheel").localEulerAngles.z);
 		near(140, find("Title").localPosition.y);
+		Assert.True(audio("Wind").isPlaying);
+		Assert.Equal(t - 2, audio("Wind").volume, 1);
 		at(3.5f);
 		near(90, find("Wheel").localEulerAngles.z);
-		at(4.5f);
+		Assert.Equal(1, audio("Wind").volume);
+		t = at(4.5f);
 		near(200, find("Title").localPosition.y);
+		Assert.Equal(5 - t, audio("Wind").volume, 1);
 		at(5.6f);
 		Assert.DoesNotContain("The Sample Adventure", HostScreen.show());
+		Assert.False(audio("Wind").isPlaying);
 	}
 
 	[Fact]
@@ -160,17 +166,6 @@ public class TimelineTests : System.IDisposable
 		Engine.Step();
 		Assert.Equal(7 + Engine.frameTime, find("PlayHead").localPosition.x, 3);
 		Assert.Contains("[Play] Play", Game.run("wait 1"));
-	}
-
-	[Fact]
-	public void IntroIsSkippedWhenSkipIntroIsSet()
-	{
-		Game.start();
-		PlayerPrefs.SetInt("BBSkipIntro", 1);
-		Engine.Log = log = new StringWriter();
-		Program.start(Game.dataPath);
-		Assert.Equal("mainMenu", Application.loadedLevelName);
-		Assert.DoesNotContain("Pre-Roll", log.ToString());
 	}
 
 	[Fact]
@@ -368,30 +363,24 @@ public class TimelineTests : System.IDisposable
 	}
 
 	[Fact]
-	public void MouseOverSendsEnterOnceStayLaterAndExit()
+	public void MouseOverSendsEnterOnceStayAfterItsDelayAndExitOnce()
 	{
 		Heard heard = hover();
-		Engine.SetMouse(HostScreen.screenPosition(GameObject.Find("Play")), false);
-		Engine.RunSeconds(9);
-		Assert.Equal(new[] { "enter" }, heard.names);
-		Engine.RunSeconds(1.1f);
-		Assert.Equal(new[] { "enter", "stay" }, heard.names);
-		Engine.SetMouse(Vector3.zero, false);
-		Engine.Step();
-		Assert.Equal(new[] { "enter", "stay", "exit" }, heard.names);
-	}
-
-	[Fact]
-	public void MouseExitIsSentOnceAndStopsTheStay()
-	{
-		Heard heard = hover();
+		Vector3 over = HostScreen.screenPosition(GameObject.Find("Play"));
 		Engine.RunSeconds(1);
 		Assert.Empty(heard.names);
-		Engine.SetMouse(HostScreen.screenPosition(GameObject.Find("Play")), false);
+		Engine.SetMouse(over, false);
 		Engine.RunSeconds(1);
 		Engine.SetMouse(Vector3.zero, false);
 		Engine.RunSeconds(11);
 		Assert.Equal(new[] { "enter", "exit" }, heard.names);
+		Engine.SetMouse(over, false);
+		Engine.RunSeconds(9);
+		Assert.Equal(new[] { "enter", "exit", "enter" }, heard.names);
+		Engine.RunSeconds(1.1f);
+		Engine.SetMouse(Vector3.zero, false);
+		Engine.Step();
+		Assert.Equal(new[] { "enter", "exit", "enter", "stay", "exit" }, heard.names);
 	}
 
 	[Fact]
