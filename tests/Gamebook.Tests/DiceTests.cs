@@ -236,6 +236,17 @@ public class DiceTests
 	}
 
 	[Fact]
+	public void SpecialLinkOfARollClassTakesTheRollPath()
+	{
+		toSection(3);
+		string screen = Game.run("click Autoplay_activeLink#4");
+		Assert.Contains("popup: You rolled " + qty("bones") + ".", screen);
+		screen = Game.run("click 0");
+		Assert.Contains("[inactiveLink] Roll the sphinx's bones", screen);
+		Game.noExceptions();
+	}
+
+	[Fact]
 	public void InputLinkStoresTheTypedName()
 	{
 		Game.toFirstSection();
