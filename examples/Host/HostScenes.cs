@@ -771,7 +771,7 @@ public static class HostScenes
 		}
 	}
 
-	/// <summary>Life and talent (BBWidgetStatus on a text mesh), life slots and bookmarks, parked above the screen until the tab slides down (BBTabSlider).</summary>
+	/// <summary>Life and talent (BBWidgetStatus on a text mesh), life slots and fitness, parked above the screen until the tab slides down (BBTabSlider).</summary>
 	static void statusTab()
 	{
 		GameObject widget = obj("StatusWidget", ui, 330, 280);
@@ -781,9 +781,9 @@ public static class HostScenes
 		GameObject slots = obj("LifeSlots", widget, 0, -60);
 		label("Caption", slots, "Life slots:", -60, 0);
 		label("Value", slots, "", 40, 0).gameObject.AddComponent<BBInventoryStatWithSlots>().itemID = "life";
-		GameObject marks = obj("Bookmarks", widget, 0, -90);
-		label("Caption", marks, "Bookmarks:", -60, 0);
-		label("Value", marks, "", 40, 0).gameObject.AddComponent<BBInventoryItemQuantity>().itemID = "bookmark";
+		GameObject fitness = obj("Fitness", widget, 0, -90);
+		label("Caption", fitness, "Fitness:", -60, 0);
+		label("Value", fitness, "", 40, 0).gameObject.AddComponent<BBInventoryItemQuantity>().itemID = "fitness";
 		BBTabSlider tab = obj("StatusTab", null).AddComponent<BBTabSlider>();
 		tab.tabButton = widget;
 		tab.movementDistance = 400;
