@@ -482,9 +482,6 @@ public static class HostScenes
 		GameObject tester = obj("Tester", ui, 380, 0);
 		tester.AddComponent<BBTesterCheat>();
 		button("Autoplay", tester, "Autoplay", 0, 110).AddComponent<BBAutoPlayerAction>();
-		button("AutoplayOnce", tester, "Autoplay to menu", 0, 50).AddComponent<BBAutoPlayerAction>().stopAtMain = true;
-		button("ReadAll", tester, "Read the book", 0, -10).AddComponent<BBAutoPlayerAction>().readLikeBook = true;
-		button("AllImages", tester, "All images", 0, -70).AddComponent<BBAutoPlayerAction>().allImages = true;
 
 		GameObject version = label("Version", ui, "sample build", 0, 0).gameObject;
 		version.AddComponent<BBUILableBottomEdgeOfScreen>().renderingCamera = uiCamera;
@@ -715,6 +712,12 @@ public static class HostScenes
 		tweet.AddComponent<BBTweetAction>();
 		tweet.AddComponent<BBTwitterButtonToggler>().movementDistance = new Vector3(0, 60, 0);
 		GameObject menu = sceneButton("Menu", ui, "Menu", 460, 360, "mainMenu");
+		// The autoplayer's modes play on from the page shown.
+		GameObject tester = obj("Tester", ui, 380, 250);
+		tester.AddComponent<BBTesterCheat>();
+		button("AutoplayOnce", tester, "Autoplay to menu", 0, 50).AddComponent<BBAutoPlayerAction>().stopAtMain = true;
+		button("ReadAll", tester, "Read the book", 0, -10).AddComponent<BBAutoPlayerAction>().readLikeBook = true;
+		button("AllImages", tester, "All images", 0, -70).AddComponent<BBAutoPlayerAction>().allImages = true;
 		escape(menu, false);
 		BBDelegateAction menuKey = menu.AddComponent<BBDelegateAction>();
 		menuKey.delegateObject = menu;
