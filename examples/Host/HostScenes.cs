@@ -517,6 +517,17 @@ public static class HostScenes
 		fullScreen.imageFader = picture.AddComponent<BBFader>();
 	}
 
+	/// <summary>A three-column UITable on view, sized to the screen between two spacers (BBUITableAutoSizer).</summary>
+	static void autoSizedTable(GameObject view)
+	{
+		UITable table = view.AddComponent<UITable>();
+		table.columns = 3;
+		BBUITableAutoSizer sizer = view.AddComponent<BBUITableAutoSizer>();
+		sizer.table = table;
+		sizer.topSpacer = obj("TopSpacer", ui, 0, 340);
+		sizer.bottomSpacer = obj("BottomSpacer", ui, 0, -340);
+	}
+
 	// ---- achievements ----
 
 	/// <summary>One button per achievement of the book (BBAchievementViewController hands them out), the perps with their detail, and the tally marks.</summary>
@@ -526,12 +537,7 @@ public static class HostScenes
 		popupPanel();
 		GameObject view = obj("Achievements", ui, -300, 300);
 		view.AddComponent<BBAchievementViewController>();
-		UITable table = view.AddComponent<UITable>();
-		table.columns = 3;
-		BBUITableAutoSizer sizer = view.AddComponent<BBUITableAutoSizer>();
-		sizer.table = table;
-		sizer.topSpacer = obj("TopSpacer", ui, 0, 340);
-		sizer.bottomSpacer = obj("BottomSpacer", ui, 0, -340);
+		autoSizedTable(view);
 		int count = BBAchievementController.instance.itemAchievementList().Count;
 		for (int i = 0; i < count; i++)
 		{
@@ -582,12 +588,7 @@ public static class HostScenes
 		popupPanel();
 		GameObject gallery = obj("Gallery", ui, -300, 300);
 		gallery.AddComponent<BBArtGalleryViewController>();
-		UITable table = gallery.AddComponent<UITable>();
-		table.columns = 3;
-		BBUITableAutoSizer sizer = gallery.AddComponent<BBUITableAutoSizer>();
-		sizer.table = table;
-		sizer.topSpacer = obj("TopSpacer", ui, 0, 340);
-		sizer.bottomSpacer = obj("BottomSpacer", ui, 0, -340);
+		autoSizedTable(gallery);
 		List<BBAchievement> art = BBAchievementController.instance.imageAchievementList();
 		for (int i = 0; i < art.Count; i++)
 		{
