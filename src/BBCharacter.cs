@@ -145,11 +145,19 @@ public class BBCharacter
 
 	public void pickupItemWithID(string gameID, int quantity)
 	{
-		pickupItemWithID(gameID, quantity, 0);
+		pickupItem(bookItem(gameID, quantity, 0));
 	}
 
+	/// <summary>
+	/// With slots given (a stat roll), a stat already held is set to quantity and slots.
+	/// </summary>
 	public void pickupItemWithID(string gameID, int quantity, int slots)
 	{
+		BBInventoryItem held = inventoryItem(gameID);
+		if (held != null) {
+			held.slots = slots;
+			held.resetQuantity(0);
+		}
 		pickupItem(bookItem(gameID, quantity, slots));
 	}
 
@@ -212,7 +220,7 @@ public class BBCharacter
 		BBInventoryItem item = inventoryItem(value);
 		BBInventoryItem stashed = itemIn(stash, value);
 		if (type == "pickup" || (type == "plus" && item == null)) {
-			pickupItemWithID(value, qty, BBSystemHelper.intFromHashObject(chunk["slots"]));
+			pickupItem(bookItem(value, qty, BBSystemHelper.intFromHashObject(chunk["slots"])));
 		} else if (type == "plus") {
 			item.resetQuantity(item.quantity + qty);
 		} else if (type == "minus" && item != null) {

@@ -35,9 +35,8 @@ public class BBInventoryItemButton : MonoBehaviour
 		BBNotificationServer.instance.postNotification("BBItemWillBeUsedNotification");
 		BBCharacter character = BBGameController.instance.character;
 		Hashtable record = character.book.gameObjectWithID(item.gameID);
-		BBInventoryItem stat = character.inventoryItem(record["statID"] as string);
 		item.resetQuantity(item.quantity - 1);
-		stat.resetQuantity(stat.quantity + BBSystemHelper.intFromHashObject(record["amount"]));
+		character.pickupItemWithID(record["statID"] as string, BBSystemHelper.intFromHashObject(record["amount"]));
 		BBNotificationServer.instance.postNotification("BBItemWasUsedNotification");
 	}
 }

@@ -59,6 +59,7 @@ public class BBNookEscapeInGame : MonoBehaviour {
 			
 			// Closing the popup posts the close-popup notification this object listens for, clearing
 			// isPopup.
+			BBUIPopupPanel.sharedPopupPanel.unNameButtons();
 			BBUIPopupPanel.sharedPopupPanel.unpop();
 			BBNotificationServer.instance.postNotification( "BBCloseSettingsNotification" );
 			BBNotificationServer.instance.postNotification( "BBResetDiceNotification" );

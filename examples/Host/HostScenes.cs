@@ -172,6 +172,9 @@ public static class HostScenes
 		camera("Main Camera", "MainCamera");
 		uiCamera = camera("UICamera", "UICamera");
 		uiCamera.gameObject.AddComponent<UICamera>();
+		BBTouchDispatcher touches = uiCamera.gameObject.AddComponent<BBTouchDispatcher>();
+		touches.raycastCamera = uiCamera;
+		touches.cullingMask = -1;
 		font = obj("Font", null).AddComponent<UIFont>();
 		obj("BBScreenShotController", null).AddComponent<BBScreenShotController>();
 		ui = obj("UI", null);
@@ -733,6 +736,8 @@ public static class HostScenes
 		diceThrower();
 		bigImage();
 		message(button("MapButton", bar, "Map", 160, 0), bigMap(), "showMap");
+		// The bar's buttons are 90 apart: 80 wide, no two colliders overlap.
+		foreach (BoxCollider box in bar.GetComponentsInChildren<BoxCollider>()) box.size = new Vector3(80, 40, 1);
 	}
 
 	static Texture2D texture(string name, int w, int h)
@@ -800,6 +805,7 @@ public static class HostScenes
 		GameObject panel = obj("SettingsPanel", ui);
 		panel.transform.localPosition = new Vector3(0, 0, -30);
 		panel.AddComponent<BBUIPanelCrusher>().kidsToActivate = new GameObject[0];
+		panel.AddComponent<BBSettingsWindow>();
 		sprite("Background", panel, "settingsFrame", 0, 0, 900, 640);
 		string[] names = { "Music", "SoundEffects", "QuickDice", "BackButtons", "SkipIntro", "RetroSkin" };
 		string[] captions = { "Music", "Sound effects", "Quick dice", "Back buttons", "Skip intro", "Retro skin" };
@@ -842,7 +848,7 @@ public static class HostScenes
 		message(row, row, "buttonDidPress");
 		bookmarks.bookmarkPrefab = row;
 
-		GameObject close = message(button("CloseSettings", panel, "Close", 350, -280), panel, "smashPanel");
+		GameObject close = button("CloseSettings", panel, "Close", 350, -280);
 		close.AddComponent<BBCloseSettingsWindowAction>();
 		audio(close, clip("buttonClick", 0.2f), false);
 		close.AddComponent<BBSoundEffect>();

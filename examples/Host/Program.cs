@@ -105,7 +105,7 @@ public static class Program
 		return float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out f) ? f : fallback;
 	}
 
-	/// <summary>A touch on the object's screen position: OnPress as NGUI sends it, doTouchUp as the raycast button sends it, then NGUI's OnClick. A disabled collider takes no touch.</summary>
+	/// <summary>A touch on the object's screen position: OnPress as NGUI sends it, a touch that begins and ends there (a frame each) through the engine's input, then NGUI's OnClick. A disabled collider takes no touch.</summary>
 	public static void click(GameObject target)
 	{
 		Collider collider = target.GetComponent<Collider>();
@@ -115,8 +115,10 @@ public static class Program
 		Engine.SetMouse(p, false);
 		target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 		target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
-		if (target.GetComponent<BBStandaloneButton>() != null)
-			target.SendMessage("doTouchUp", SendMessageOptions.DontRequireReceiver);
+		Engine.SetTouches(new Touch { position = p, phase = TouchPhase.Began });
+		Engine.Step();
+		Engine.SetTouches(new Touch { position = p, phase = TouchPhase.Ended });
+		Engine.Step();
 		if (target != null) target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 	}
 

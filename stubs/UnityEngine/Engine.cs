@@ -269,7 +269,7 @@ namespace UnityEngine
 
 	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
 	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
-	public enum TouchPhase { Began, Moved, Ended }
+	public enum TouchPhase { Began, Moved, Ended, Canceled }
 	public enum KeyCode { Escape = 27 }
 
 	/// Deterministic: every frame lasts Engine.frameTime.

@@ -179,6 +179,25 @@ public class CharacterTests
 	}
 
 	[Fact]
+	public void HealButtonMovesWhilePressedAndComesBackAfterTheReleaseOrATouchEndingOffIt()
+	{
+		Game.toFirstSection();
+		Transform heal = GameObject.Find("Heal").transform;
+		Vector3 rest = heal.localPosition;
+		Vector2 on = HostScreen.screenPosition(heal.gameObject);
+		foreach (bool endsOnIt in new[] { false, true }) {
+			Vector2 end = endsOnIt ? on : on + new Vector2(0, 45);
+			Engine.SetTouches(new Touch { position = on, phase = TouchPhase.Began });
+			Game.run("wait 1");
+			Assert.Equal(rest + heal.GetComponent<BBMoveOnPress>().movementVector, heal.localPosition);
+			Engine.SetTouches(new Touch { position = end, phase = TouchPhase.Ended });
+			Assert.Equal(endsOnIt, Game.run("wait 1").Contains("popup: Your life is 10. Heal?"));
+			Assert.Equal(rest, heal.localPosition);
+		}
+		Game.noExceptions();
+	}
+
+	[Fact]
 	public void StatusShowsLifeTalentAndLifeSlots()
 	{
 		Game.toFirstSection();

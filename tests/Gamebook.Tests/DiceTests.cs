@@ -95,13 +95,15 @@ public class DiceTests
 	}
 
 	[Fact]
-	public void StatRollSetsStatToBasePlusRoll()
+	public void StatRollSetsAHeldStatToBasePlusRoll()
 	{
 		Game.toFirstSection();
+		Game.character.pickupItemWithID("charm", 10);
 		string screen = Game.run("click Autoplay_activeLink#2");
 		int roll = rolled(screen);
 		Assert.Contains("With 2 added, your Charm is now " + (roll + 2) + ".", screen);
 		Assert.Equal(roll + 2, qty("charm"));
+		Assert.Equal(roll + 2, Game.character.inventoryItem("charm").slots);
 		Assert.Contains("[inactiveLink] Roll for your charm", Game.run("click 0"));
 		Game.noExceptions();
 	}

@@ -114,13 +114,15 @@ public class LayoutTests
 	}
 
 	[Fact]
-	public void ABookmarkFromTheListShowsItsSection()
+	public void ABookmarkFromTheListShowsItsSectionAndClosesTheSettings()
 	{
 		toCrossroads();
 		Game.run("click Bookmark", "click 0", "click Autoplay_activeLink#1", "click SettingsButton");
 		Assert.Contains("Use Section 2?", Game.run("click BookmarkRow(Clone)"));
 		string page = Game.run("click 0");
 		Assert.Contains("At the crossroads", page);
+		Assert.DoesNotContain("[CloseSettings]", page);
+		Assert.Equal(0.001f, GameObject.Find("SettingsPanel").transform.localScale.x);
 		Assert.Equal(2, Game.character.currentSectionID);
 		Game.noExceptions();
 	}

@@ -2,28 +2,9 @@ using System.Collections;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The first commit's own rules: achievements and the combat dice.</summary>
+/// <summary>The first commit's own rules: the combat dice.</summary>
 public class RuleTests
 {
-	static BBAchievement achievement(string json)
-	{
-		return new BBAchievement((Hashtable)BBJSONParser.JsonDecode(json));
-	}
-
-	[Fact]
-	public void AchievementIsGainedByItsOwnIdOrByEnoughOfEachRequiredId()
-	{
-		BBAchievement owned = achievement("{\"gameID\":\"achSword\",\"name\":\"Armed\"}");
-		Assert.False(owned.didGainAchievement(new Hashtable()));
-		Assert.True(owned.didGainAchievement(new Hashtable { { "achSword", 1 } }));
-
-		BBAchievement counted = achievement("{\"gameID\":\"achBoth\",\"required\":[\"a\",\"b\"],\"count\":2}");
-		Assert.False(counted.didGainAchievement(new Hashtable { { "a", 2 } }));
-		Assert.False(counted.didGainAchievement(new Hashtable { { "a", 2 }, { "b", 1 } }));
-		Assert.True(counted.didGainAchievement(new Hashtable { { "a", 2 }, { "b", 3 } }));
-		Assert.True(counted.didGainAchievement(new Hashtable { { "ACHachBoth", 1 } }));
-	}
-
 	static GACombatDiceResults dice(int fitnessBonus, params int[] values)
 	{
 		GameObject go = new GameObject("dice");

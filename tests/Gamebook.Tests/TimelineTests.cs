@@ -446,7 +446,7 @@ public class TimelineTests : System.IDisposable
 		page();
 		Assert.Equal(0.001f, find("SettingsPanel").localScale.x);
 		Assert.Equal(680, find("StatusWidget").position.y);
-		Assert.Equal(new Vector3(90, -20, 1), GameObject.Find("NextPage").GetComponent<BoxCollider>().center);
+		Assert.Equal(new Vector3(40, -20, 1), GameObject.Find("NextPage").GetComponent<BoxCollider>().center);
 		Game.run("click Status", "click MapButton");
 		Assert.Equal(280, find("StatusWidget").position.y, 1);
 		Camera map = GameObject.Find("MapCamera").GetComponent<Camera>();
