@@ -59,6 +59,9 @@ public class BBAchievementPopup : MonoBehaviour {
 		if( theAchievement == null )
 		{
 			Debug.Log( "cannot find achievement! " + achievementID );
+			// Nothing is shown, so the queue moves straight on.
+			isPopped = false;
+			popNextAchievement();
 			return;
 		}
 		// The config text's "<insert>" placeholder is replaced with the achievement description.

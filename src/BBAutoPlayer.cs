@@ -55,13 +55,15 @@ public class BBAutoPlayer : MonoBehaviour
 		
 		public void BBStartAutoplayNotification ()
 		{	
-				// Every start call launches another playLoop. All of them share doAutoplay.
+				// Each start ends a loop already running, so only one playLoop runs at a time.
+				StopAllCoroutines();
 				StartCoroutine(playLoop());
 		}
 
 		public void BBStartAutoplayStopAtMainMenuNotification()
 		{
 				stopAtMainMenu = true;
+				StopAllCoroutines();
 				StartCoroutine(playLoop());
 		}
 
@@ -69,6 +71,7 @@ public class BBAutoPlayer : MonoBehaviour
 		{
 				readLikeBook = true;
 				stopAtMainMenu = true;
+				StopAllCoroutines();
 				StartCoroutine(playLoop());
 		}
 
@@ -77,6 +80,7 @@ public class BBAutoPlayer : MonoBehaviour
 				Debug.Log("BBStartAutoplayAllImagesNotification");
 				jumpToAllImages = true;
 				stopAtMainMenu = true;
+				StopAllCoroutines();
 				StartCoroutine(playLoop());
 		}
 

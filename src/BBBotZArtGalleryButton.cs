@@ -79,7 +79,7 @@ public class BBBotZArtGalleryButton : MonoBehaviour {
 			// The thumbnail name is the wall image with the "_thumb" suffix swapped for ".png".
 			// When the button is not in colour, "_col" is removed from both the thumbnail and the
 			// full image name.
-			string wallImageWithExtension = theAchievement.wallImage.Replace( wallImageSuffix , extensionToAdd );
+			string wallImageWithExtension = ( theAchievement.wallImage ?? string.Empty ).Replace( wallImageSuffix , extensionToAdd );
 
 			imageName = theAchievement.imageRequired;
 			

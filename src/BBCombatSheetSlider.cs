@@ -23,7 +23,8 @@ public class BBCombatSheetSlider : MonoBehaviour {
 	}
 
 	void showCombatSheet(){	
-		// Undoes the near-zero scale that smash leaves after hiding.
+		// Undoes the near-zero scale that smash leaves after hiding, and cancels a smash still due.
+		this.CancelInvoke("smash");
 		this.transform.localScale = Vector3.one;
 		Vector3 skewAngleVec = this.transform.localEulerAngles;
 		skewAngleVec.z = skewAngle; 

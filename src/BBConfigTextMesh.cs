@@ -21,9 +21,9 @@ public class BBConfigTextMesh : MonoBehaviour {
 		
 		
 		Vector3 scale = transform.localScale;
-		// The scale shrinks by 0.5 per step until the text fits maxWidth. A maxWidth too small for
-		// any positive scale would keep this loop going with negative scales.
-		while( renderer.bounds.size.x > maxWidth ) {
+		// The scale shrinks by 0.5 per step until the text fits maxWidth, and stops at its last
+		// positive step.
+		while( renderer.bounds.size.x > maxWidth && scale.x > 0.5f ) {
 			scale.x -= 0.5f;
 			scale.y -= 0.5f;
 			scale.z -= 0.5f;

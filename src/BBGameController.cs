@@ -228,7 +228,7 @@ public class BBGameController : MonoBehaviour
             changeSection(1);
             return;
         }
-        changeSection(character.currentSectionID);
+        changeSection(character.currentSectionID, false);
     }
 
     public void goBackOneStep()

@@ -237,15 +237,11 @@ public class BBSection
 							tokenList.Add(clearRecord);
 							handleText("rez: " + Screen.width + "," + Screen.height + " set: " + BBOrientationController.instance.currentRezSet["x"] + "," + BBOrientationController.instance.currentRezSet["y"]);
 					} else {						
-						// When reporting, known layout tags are added here and then again below,
-						// so they appear twice in tokenList; unknown tags are logged and still
-						// added.
+						// When reporting, unknown tags are logged; every tag is added once below.
 						if (reportUnknownTags == true) {
 							string tag = chunk["type"] as string;
-							if (tag == "parabreak" || tag == "pagebreak" || tag == "indent" || tag == "font"
-							    || tag == "align" || tag == "section" || tag == "clearline") {
-								tokenList.Add(chunk);
-							} else {
+							if (tag != "parabreak" && tag != "pagebreak" && tag != "indent" && tag != "font"
+							    && tag != "align" && tag != "section" && tag != "clearline") {
 								Debug.Log("unknown tag: " + tag + " section:" + sectionID);
 							}
 						} 

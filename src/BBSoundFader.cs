@@ -18,6 +18,7 @@ public class BBSoundFader : MonoBehaviour {
 
 	public void fadeIn()
 	{
+		StopAllCoroutines();
 		audio.volume = 0.001f;
 		audio.Play();
 		StartCoroutine(crossfade(playVolume));
@@ -54,8 +55,7 @@ public class BBSoundFader : MonoBehaviour {
 			audio.volume = Mathf.Lerp(startVolume,finalVolume,fCurrLerp);
 			 yield return new WaitForSeconds(0.05f);
 		}
-		// Overlapping fades are not cancelled, so a fade-out can stop a source a later fade-in
-		// just started.
+		// A fadeIn cancels a fade still running, so this never stops a source it has just started.
 		if (finalVolume == 0.0f) {
 			audio.Stop();
 		}

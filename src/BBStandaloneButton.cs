@@ -7,8 +7,8 @@ public class BBStandaloneButton : MonoBehaviour {
 	private RaycastHit hit = new RaycastHit();
 
 	/// <summary>
-	/// A single-finger touch end and a mouse release can both fire in one frame, sending doTouchUp
-	/// twice.
+	/// A single-finger touch end takes the release; the mouse release that a touch also emulates in
+	/// that frame is not counted again.
 	/// </summary>
 	public void Update () {
 		if(Input.touchCount==1){
@@ -18,7 +18,7 @@ public class BBStandaloneButton : MonoBehaviour {
 				}
 			}
 		}
-		if(Input.GetMouseButtonUp(0)){
+		else if(Input.GetMouseButtonUp(0)){
 			if(Physics.Raycast(raycastCamera.ScreenPointToRay(Input.mousePosition), out hit, float.PositiveInfinity, cullingMask.value)){
 				didHit(hit.transform.gameObject);
 			}

@@ -42,16 +42,20 @@ public class BBTabSlider : MonoBehaviour {
 	}
 	
 	public void startShow(){
-		// Ignores repeat requests; areShowing changes only when the animation ends, so a show and
-		// hide can overlap.
+		// Ignores repeat requests; areShowing changes when the animation starts, which ends the
+		// other one, so a show and hide never overlap.
 		if( areShowing ) return;
 		
+		StopAllCoroutines();
+		areShowing = true;
 		StartCoroutine( doShow() );
 	}
 	
 	public void startHide(){
 		if( ! areShowing ) return;
 		
+		StopAllCoroutines();
+		areShowing = false;
 		StartCoroutine( doHide() );
 	}
 	

@@ -37,6 +37,11 @@ public class BBTimelineDestroyer : BBTimelineEvent
 
         base.setClipTime(time);
         
+        if (time < triggerTime)
+        {
+            return;
+        }
+
         if (time >= triggerTime)
         {
             hasTriggered = true;

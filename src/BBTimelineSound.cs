@@ -58,9 +58,9 @@ public class BBTimelineSound : BBTimelineEvent
         while (i < samples.Length)
         {
 
-            // Line x uses sample index times seconds per sample, not an offset from this object.
-            fromPoint.x = i * timeScale;
-            toPoint.x = i * timeScale;
+            // Line x is this object's x plus the sample's time.
+            fromPoint.x = startPos.x + i * timeScale;
+            toPoint.x = startPos.x + i * timeScale;
             toPoint.y = startPos.y + samples[i] / 2.0f;
             fromPoint.y = startPos.y - samples[i] / 2.0f;
             Gizmos.DrawLine(fromPoint, toPoint);
@@ -79,10 +79,11 @@ public class BBTimelineSound : BBTimelineEvent
             return;
         }
 
-        // Jumping back before the start allows the sound to play again.
+        // Jumping back before the start allows the sound to play again, once its time comes.
         if (time < triggerTime)
         {
             hasTriggered = false;
+            return;
         }
         
         // Triggered and still playing means nothing to do; a stopped sound is restarted at the

@@ -35,6 +35,11 @@ public class BBTimelineTrigger : BBTimelineEvent
 
         base.setClipTime(time);
         
+        if (time < triggerTime)
+        {
+            return;
+        }
+
         if (time >= triggerTime)
         {
             hasTriggered = true;

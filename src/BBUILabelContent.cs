@@ -47,7 +47,7 @@ public class BBUILabelContent : MonoBehaviour {
 	
 	public void appendContent(string content)
 	{
-		setLabelContent(theLabel.text + content);
+		setLabelContent((theLabel!=null ? theLabel.text : this.GetComponent<TextMesh>().text) + content);
 	}
 	
 	public void setLabelContentKey(string key)

@@ -93,12 +93,13 @@ public class BBUIRemoteColliderParasite : MonoBehaviour {
 		
 		Vector3 locationInRemoteSpace = transform.position;
 		
-		// Reset to the original size so bounds are measured from the unmapped collider each time.
-		myCollider.size = originalSize;
+		// Reset to the original centre and size so bounds are measured from the unmapped collider
+		// each time.
+		parkRemoteCollider();
 	
-		//we have collider points
-		Vector3 mappedMin = myCollider.bounds.min + locationInRemoteSpace;
-		Vector3 mappedMax = myCollider.bounds.max + locationInRemoteSpace;
+		//we have collider points, already in world space
+		Vector3 mappedMin = myCollider.bounds.min;
+		Vector3 mappedMax = myCollider.bounds.max;
 	
 		Vector3 sMinPos = renderingCamera.WorldToScreenPoint(mappedMin);
 		Vector3 sMaxPos = renderingCamera.WorldToScreenPoint(mappedMax);

@@ -28,8 +28,9 @@ public class BBWidgetStatus : MonoBehaviour {
 		}
 		
 		int life = lifeItem.quantity;
-		// Unlike life, no null check: a character without talentStat throws here.
-		int talent = BBGameController.instance.character.firstItemOfType("talentStat").quantity;
+		// A character without talentStat shows a talent of 0.
+		BBInventoryItem talentItem = BBGameController.instance.character.firstItemOfType("talentStat");
+		int talent = talentItem == null ? 0 : talentItem.quantity;
 		
 		if( theMesh == null ){
 			// Labels are read once along with the mesh lookup.

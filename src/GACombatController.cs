@@ -170,7 +170,7 @@ public class GACombatController : MonoBehaviour
 				
 				if (proxyItem != null)
 				{
-					if (proxyItem.quantity > 1)
+					if (proxyItem.quantity > 0)
 					{
 						proxy.setProxy(proxyItem);
 

@@ -22,10 +22,12 @@ public class GACombatSheetSlider : MonoBehaviour
 	
 
 	/// <summary>
-	/// Scales up first because smash shrinks the sheet to near zero after hiding.
+	/// Scales up first because smash shrinks the sheet to near zero after hiding; a smash still due
+	/// is cancelled.
 	/// </summary>
 	void showCombatSheet(bool oneVsOne)
 	{
+		CancelInvoke("smash");
 		transform.localScale = Vector3.one;
 
 		Vector3 newAngle = transform.localEulerAngles;

@@ -89,8 +89,7 @@ namespace UnityEngine
 			coroutines.RemoveAll(c => c.done);
 			foreach (Invocation inv in invokes.Where(v => v.due <= time + 1e-5).OrderBy(v => v.due).ToList())
 			{
-				invokes.Remove(inv);
-				if (!inv.target.destroyed) Call(inv.target, inv.method, null);
+				if (invokes.Remove(inv) && !inv.target.destroyed) Call(inv.target, inv.method, null);
 			}
 			Each("LateUpdate");
 			RunDestroys();

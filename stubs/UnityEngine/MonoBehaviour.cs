@@ -36,6 +36,9 @@ namespace UnityEngine
 			else Engine.invokes.Add(new Engine.Invocation { target = this, method = m, due = Engine.time + time });
 		}
 
+		/// Drops this component's pending Invokes of the named method.
+		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(v => v.target == this && v.method.Name == methodName); }
+
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
 		public Coroutine StartCoroutine(string methodName)
 		{
@@ -47,6 +50,11 @@ namespace UnityEngine
 		public void StopCoroutine(string methodName)
 		{
 			foreach (Coroutine c in Engine.coroutines) if (c.owner == this && c.name == methodName) c.done = true;
+		}
+		/// Stops every routine this component runs.
+		public void StopAllCoroutines()
+		{
+			foreach (Coroutine c in Engine.coroutines) if (c.owner == this) c.done = true;
 		}
 	}
 

@@ -136,6 +136,10 @@ public class CombatTests
 		Assert.DoesNotContain("Goblin / ", screen);
 		Assert.Equal(left, qty("life"));
 		Assert.True(Game.character.carryingItem("goblin"));
+		combat.SendMessage("hideCombatSheet");
+		combat.SendMessage("showCombatSheet", true);
+		Engine.RunSeconds(0.3f);
+		Assert.Equal(Vector3.one, combat.transform.localScale);
 	}
 
 	[Fact]
@@ -160,7 +164,7 @@ public class CombatTests
 	public void TwoEnemiesAttackInTurnAfterThePlayerAndBothMustFall()
 	{
 		toSection(5);
-		Game.character.inventoryItem("dog").resetQuantity(1);
+		Game.character.inventoryItem("dog").resetQuantity(0);
 		string screen = fight(2, 1);
 		Assert.DoesNotContain("Loyal Dog /", screen);
 		Assert.Equal("Grey Wolf defends. | Grey Wolf attacks you. | Defend against Grey Wolf. | Black Wolf attacks you. | Defend against Black Wolf."
@@ -305,6 +309,13 @@ public class CombatTests
 		Assert.Equal(0.65f, battle.volume, 2);
 		Game.run("click 0", "click 0");
 		Assert.True(background.isPlaying && !battle.isPlaying);
+		Assert.Equal(0.65f, background.volume, 2);
+		BBSoundFader fader = background.GetComponent<BBSoundFader>();
+		fader.fadeOut();
+		Engine.RunSeconds(0.2f);
+		fader.fadeIn();
+		Game.run("wait 1");
+		Assert.True(background.isPlaying);
 		Assert.Equal(0.65f, background.volume, 2);
 		Game.noExceptions();
 	}

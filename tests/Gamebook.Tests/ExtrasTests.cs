@@ -137,6 +137,7 @@ public class ExtrasTests
 	public void PopupsQueueInTheOrderGained()
 	{
 		Game.start();
+		BBAchievementPopup.popupWithAchievement("noSuchAchievement");
 		achievements.incrementItem("rope", 1);
 		achievements.incrementItem("lantern", 1);
 		achievements.incrementItem("sword", 1);

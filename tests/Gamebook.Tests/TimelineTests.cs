@@ -318,6 +318,11 @@ public class TimelineTests : System.IDisposable
 		Engine.SetTouches(new Touch { phase = TouchPhase.Ended, position = HostScreen.screenPosition(GameObject.Find("FontSmaller")) });
 		Engine.Step();
 		Assert.Contains("10 [FontSmaller]", HostScreen.show());
+		Vector3 smaller = HostScreen.screenPosition(GameObject.Find("FontSmaller"));
+		Engine.SetTouches(new Touch { phase = TouchPhase.Ended, position = smaller });
+		Engine.SetMouse(smaller, true);
+		Engine.Step();
+		Assert.Contains("9 [FontSmaller]", HostScreen.show());
 	}
 
 	[Fact]
