@@ -115,9 +115,9 @@ public class BBUILabelContent : MonoBehaviour {
 		Vector3 newScale = this.gameObject.transform.localScale;
 		
 
-		// Scale drops by one unit per step, so fitting assumes pixel-sized scales such as 75; a
-		// scale reaching zero or below before the text fits is not guarded.
-		while(labelBounds.x > maxWidth)
+		// Scale drops by one unit per step, so fitting assumes pixel-sized scales such as 75; it
+		// stops at 1 even when the text does not fit.
+		while(labelBounds.x > maxWidth && newScale.x > 1)
 		{
 			newScale.x -= 1;
 			newScale.y -= 1;
@@ -136,7 +136,7 @@ public class BBUILabelContent : MonoBehaviour {
 		
 		// Continues from the width-fitted scale, so the height pass can only shrink further, never
 		// grow.
-		while(labelBounds.y > maxHeight)
+		while(labelBounds.y > maxHeight && newScale.x > 1)
 		{
 			newScale.x -= 1;
 			newScale.y -= 1;
