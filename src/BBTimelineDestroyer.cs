@@ -37,14 +37,13 @@ public class BBTimelineDestroyer : BBTimelineEvent
 
         base.setClipTime(time);
         
-        if (time < triggerTime)
-        {
-            return;
-        }
-
         if (time >= triggerTime)
         {
             hasTriggered = true;
+        }
+        else
+        {
+            return;
         }
 
         // Time past triggerTime + 1 marks it done without destroying, e.g. after a jump forward.

@@ -35,14 +35,13 @@ public class BBTimelineTrigger : BBTimelineEvent
 
         base.setClipTime(time);
         
-        if (time < triggerTime)
-        {
-            return;
-        }
-
         if (time >= triggerTime)
         {
             hasTriggered = true;
+        }
+        else
+        {
+            return;
         }
 
         // Reaching the trigger more than a second late marks it done without firing.

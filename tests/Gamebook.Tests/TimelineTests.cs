@@ -315,10 +315,10 @@ public class TimelineTests : System.IDisposable
 		Engine.SetMouse(HostScreen.screenPosition(GameObject.Find("FontBigger")), true);
 		Engine.Step();
 		Assert.Contains("11 [FontSmaller]", HostScreen.show());
-		Engine.SetTouches(new Touch { phase = TouchPhase.Ended, position = HostScreen.screenPosition(GameObject.Find("FontSmaller")) });
+		Vector3 smaller = HostScreen.screenPosition(GameObject.Find("FontSmaller"));
+		Engine.SetTouches(new Touch { phase = TouchPhase.Ended, position = smaller });
 		Engine.Step();
 		Assert.Contains("10 [FontSmaller]", HostScreen.show());
-		Vector3 smaller = HostScreen.screenPosition(GameObject.Find("FontSmaller"));
 		Engine.SetTouches(new Touch { phase = TouchPhase.Ended, position = smaller });
 		Engine.SetMouse(smaller, true);
 		Engine.Step();
