@@ -78,11 +78,11 @@ public class BBDifficultyLink : BBRollLink
 		int total = stat.quantity + diceResultsTotal;
 			
 		string statQty = string.Empty + stat.quantity;
-		string difficulty = string.Empty + diceResultsTotal;
+		string diceTotal = string.Empty + diceResultsTotal;
 		string results = string.Empty + total;
 		
 		// Placeholders: <insert> is the dice total, <insert2> the stat and <insert3> their sum.
-		return final.Replace("<insert>", difficulty).Replace("<insert2>", statQty).Replace("<insert3>", results);
+		return final.Replace("<insert>", diceTotal).Replace("<insert2>", statQty).Replace("<insert3>", results);
 	}
 	
 	public override string simpleRollPopupOkButton()
@@ -104,15 +104,15 @@ public class BBDifficultyLink : BBRollLink
 		int total = stat.quantity + diceResultsTotal;
 		
 		// A cutoff of 0, including an unset key, means no sound is played.
-		int statROll = BBConfigManager.instance.intForKey("difficultyCheckPassCutoff");
-		if (statROll == 0)
+		int passCutoff = BBConfigManager.instance.intForKey("difficultyCheckPassCutoff");
+		if (passCutoff == 0)
 		{
 			return null;
 		}
 		
 		string soundKey = statID + " roll fail sound";
 		// Passing needs stat plus dice to reach the cutoff, e.g. 4 + 7 = 11 passes a cutoff of 11.
-		if(total >= statROll)
+		if(total >= passCutoff)
 		{
 			soundKey = statID + " roll pass sound";
 		}

@@ -38,10 +38,10 @@ public class BBItemLink : BBPopupLink
 	public override bool isActiveFor(BBCharacter character)
 	{
 		// The "traded" prefix keeps the count of trades apart from the count of the item itself.
-		string actualGameID = "traded" + gameID;
+		string tradedGameID = "traded" + gameID;
 		// The link closes once the trade count reaches pickupsAllowed, e.g. 1 allows a single
 		// trade.
-		if (character.inventoryItemQuantity(actualGameID) >= pickupsAllowed)
+		if (character.inventoryItemQuantity(tradedGameID) >= pickupsAllowed)
 		{
 			return false;
 		}
@@ -56,8 +56,8 @@ public class BBItemLink : BBPopupLink
 		// A value of 0 or less, including an unset key, means no per-section limit.
 		if (maxTradesPerSection > 0)
 		{
-			int tradesWaiting = character.inventoryItemQuantity("tradeWasMade");
-			if (tradesWaiting >= maxTradesPerSection)
+			int tradesThisSection = character.inventoryItemQuantity("tradeWasMade");
+			if (tradesThisSection >= maxTradesPerSection)
 			{
 				return false;
 			}
@@ -74,8 +74,8 @@ public class BBItemLink : BBPopupLink
 		// Gives the real item first, then records the trade flags that the limits count.
 		character.pickupItemWithID(gameID, quantity);
 		// append "traded" to the gameID to represent this item as distinct from other items representing the actual object
-		string actualGameID = "traded" + gameID;
-		BBInventoryItem item = new BBInventoryItem(actualGameID, "trade", actualGameID);
+		string tradedGameID = "traded" + gameID;
+		BBInventoryItem item = new BBInventoryItem(tradedGameID, "trade", tradedGameID);
 		character.pickupItem(item);
 			
 		// Counted against maximumTradesPerSection.
@@ -88,11 +88,10 @@ public class BBItemLink : BBPopupLink
 	public override void doPopup()
 	{
 		BBNotificationServer.instance.postNotification("BBHidePageButtons");
-		string tempString = BBConfigManager.instance.stringForKey("item description");
 		
-		string temp = tempString.Replace("<insert>", tradeDescription);
+		string popupContents = BBConfigManager.instance.stringForKey("item description").Replace("<insert>", tradeDescription);
 		
-		BBUIPopupPanel.sharedPopupPanel.setPopupContents(temp);
+		BBUIPopupPanel.sharedPopupPanel.setPopupContents(popupContents);
 		BBUIPopupPanel.sharedPopupPanel.buttonCount = 2;
 		BBUIPopupPanel.sharedPopupPanel.setButtonLabel(0, BBConfigManager.instance.stringForKey("item accept"));
 		BBUIPopupPanel.sharedPopupPanel.setButtonAction(0, "acceptTrade", this);

@@ -33,14 +33,14 @@ public class BBModRollLink : BBRollLink
 		//	Sound the mut roll sound, right away.
 		//
 		
-		string key = BBConfigManager.instance.stringForKey("mod roll sound");
+		string modRollSound = BBConfigManager.instance.stringForKey("mod roll sound");
 		
-		if (key != null)
+		if (modRollSound != null)
 		{
-			GameObject sound = GameObject.Find("SoundFX");
-			if (sound != null)
+			GameObject soundFX = GameObject.Find("SoundFX");
+			if (soundFX != null)
 			{
-				sound.SendMessage("playSoundWithKey", "mod roll sound", SendMessageOptions.DontRequireReceiver);
+				soundFX.SendMessage("playSoundWithKey", "mod roll sound", SendMessageOptions.DontRequireReceiver);
 			}
 		}
 		
@@ -79,16 +79,15 @@ public class BBModRollLink : BBRollLink
 	
 	public override string simpleRollPopupContent()
 	{
-		string temp = BBConfigManager.instance.stringForKey("roll final");
-		temp = temp.Replace("<insert>", string.Empty + totalRoll);
+		string content = BBConfigManager.instance.stringForKey("roll final");
+		content = content.Replace("<insert>", string.Empty + totalRoll);
 		
 		BBInventoryItem mod = BBGameController.instance.character.inventoryItem(modID);
 		
 		// Assumes modID exists, which rollDidCompleteWithTotal ensures by creating it.
-		int statQuantity = mod.quantity;
-		temp = temp.Replace("<quantity>", string.Empty + statQuantity);
+		content = content.Replace("<quantity>", string.Empty + mod.quantity);
 		
-		return temp;
+		return content;
 	}
 	
 	public override string simpleRollPopupOkButton()

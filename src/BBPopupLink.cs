@@ -58,8 +58,6 @@ public class BBPopupLink : BBStoryLink
 		string bookItemType = bookItem["type"] as string;
 		string bookItemName = bookItem["name"] as string;
 		
-		BBInventoryItem item = new BBInventoryItem(gameID, bookItemType, bookItemName, quantity, 0);
-		
-		return item;
+		return new BBInventoryItem(gameID, bookItemType, bookItemName, quantity, 0);
 	}
 }

@@ -90,7 +90,7 @@ public class BBRiddleLink : BBPopupLink
 	
 	private void showGuess()
 	{
-		string temp = riddleQuestion;
+		string popupText = riddleQuestion;
 		string hintPrefix = BBConfigManager.instance.stringForKey("riddle hint");
 		
 		// A count of 0 or less turns off both hints.
@@ -100,17 +100,17 @@ public class BBRiddleLink : BBPopupLink
 			// the second try.
 			if ((guessCount + 1) >= hintGuessCount)
 			{
-				temp = riddleQuestion + "\n" + hintPrefix.Replace("<insert>", hint);
+				popupText = riddleQuestion + "\n" + hintPrefix.Replace("<insert>", hint);
 			}
 			
 			// When both apply, the second hint replaces the first rather than adding to it.
 			if ((guessCount + 1) >= hint2GuessCount)
 			{
-				temp = riddleQuestion + "\n" + hintPrefix.Replace("<insert>", hint2);
+				popupText = riddleQuestion + "\n" + hintPrefix.Replace("<insert>", hint2);
 			}
 		}
 		// POPUP PANEL
-		BBUIPopupPanel.sharedPopupPanel.setPopupContents(temp);
+		BBUIPopupPanel.sharedPopupPanel.setPopupContents(popupText);
 		BBUIPopupPanel.sharedPopupPanel.buttonCount = 1;
 		BBUIPopupPanel.sharedPopupPanel.setButtonLabel(0, BBConfigManager.instance.stringForKey("riddle guess"));
 		BBUIPopupPanel.sharedPopupPanel.setInputLabel("type your guess here");

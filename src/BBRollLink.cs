@@ -93,8 +93,7 @@ public class BBRollLink : BBStoryLink
 	
 	public virtual string multipartRollPopupIntroContent()
 	{
-		string result = BBConfigManager.instance.stringForKey("roll intro");
-		return result;
+		return BBConfigManager.instance.stringForKey("roll intro");
 	}
 	
 	public virtual string multipartRollPopupIntroOKButton()
@@ -128,8 +127,7 @@ public class BBRollLink : BBStoryLink
 		for (int i = 0; i < diceCount; ++i)
 		{
 			// Range's upper bound is exclusive for ints, so each die is 1 to 6.
-			int result = UnityEngine.Random.Range(1, 7);
-			diceValues.Add(result);
+			diceValues.Add(UnityEngine.Random.Range(1, 7));
 		}
 		
 		return diceValues;

@@ -89,7 +89,7 @@ public class BBSection
 		bool firstParabreak = true; 
 		bool insertPageBreakBeforeFirstLink = false;
 
-		bool didInsertParaBreak = false;
+		bool didInsertPageBreak = false;
 		
 		if (BBConfigManager.instance.boolForKey("insertPagebreakBeforeFirstLink") == true) {
 			insertPageBreakBeforeFirstLink = true;					
@@ -122,10 +122,10 @@ public class BBSection
 			} else if (chunk["type"].Equals("pagebreak" ) ) {
 				// Only the first pagebreak is kept, and any pagebreak also stops the automatic one
 				// before the first link.
-				if (didInsertParaBreak == false) {
+				if (didInsertPageBreak == false) {
 					tokenList.Add(chunk);
 				}
-				didInsertParaBreak = true;
+				didInsertPageBreak = true;
 			} else if (chunk["type"].Equals("parabreak" ) ) {
 				// Parabreaks before any content become a single indent each; once content has
 				// appeared they are kept as real parabreaks.
@@ -161,9 +161,9 @@ public class BBSection
 					} else if (chunk["type"].Equals("turnto")	) {
 						// Inserted at most once, before the first link, and skipped if the section
 						// already had a pagebreak.
-						if (insertPageBreakBeforeFirstLink == true && didInsertParaBreak == false) {
+						if (insertPageBreakBeforeFirstLink == true && didInsertPageBreak == false) {
 							insertPageBreakAtLastParabreak();
-							didInsertParaBreak = true;				
+							didInsertPageBreak = true;				
 						}
 						handleTurnto(chunk["value"] as Hashtable);				
 					} else if (chunk["type"].Equals("roll")) {
@@ -224,8 +224,7 @@ public class BBSection
 						metaList.Add(chunk);
 					} else if (chunk["type"].Equals("playerName")) {
 						
-						string theName = BBGameController.instance.character.name();
-						handleName(theName as string);
+						handleName(BBGameController.instance.character.name());
 						// Set after the name is emitted so the next text chunk can glue leading
 						// punctuation onto the name.
 						playerNameLastLoop = true;
@@ -411,8 +410,8 @@ public class BBSection
 			string linkClassName = subRecord["linkClass"] as string;
 			Type linkClass = Type.GetType(linkClassName);
 
-			var riddleLink = Activator.CreateInstance(linkClass, new object[]{subRecord}) as BBStoryLink;
-			handleRoll(riddleLink, "startSpecialLink");
+			var specialLink = Activator.CreateInstance(linkClass, new object[]{subRecord}) as BBStoryLink;
+			handleRoll(specialLink, "startSpecialLink");
 		} else if (record["type"].Equals("riddle")) {
 			BBRiddleLink riddleLink = new BBRiddleLink(subRecord);
 			handleRoll(riddleLink, "startRiddleLink");	

@@ -47,17 +47,17 @@ public class BBSkillLink : BBRollLink
     	if (diceResultsTotal < stat.quantity)
     	{
 			// The gameID + "PASS" or + "FAIL" flag lets the story branch on the result.
-			string temp = gameID + "PASS";
+			string passID = gameID + "PASS";
 			didPass = true;
 			
-			BBInventoryItem pass = new BBInventoryItem(temp, "roll", temp, 1, 0);
+			BBInventoryItem pass = new BBInventoryItem(passID, "roll", passID, 1, 0);
 			BBGameController.instance.character.pickupItem(pass);
 		}
 		else
 		{
-			string temp = gameID + "FAIL";
+			string failID = gameID + "FAIL";
 			
-			BBInventoryItem fail = new BBInventoryItem(temp, "roll", temp, 1, 0);
+			BBInventoryItem fail = new BBInventoryItem(failID, "roll", failID, 1, 0);
 			BBGameController.instance.character.pickupItem(fail);
 		}
     }
