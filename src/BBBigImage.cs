@@ -20,17 +20,17 @@ public class BBBigImage : MonoBehaviour {
 	}
 	
 	public void formatPortrait(GameObject originalImage) {
-		float scalingWidthRatio = (float)Screen.width;
+		float screenWidth = Screen.width;
 		// Scales the source uniformly so its width matches the screen, e.g. width 384 on a 768
 		// screen doubles both sides.
-		float ratio = scalingWidthRatio / originalImage.transform.localScale.x;
+		float ratio = screenWidth / originalImage.transform.localScale.x;
 		imageCanvas.transform.localScale = originalImage.transform.localScale * ratio;
 	}
 
 	public void formatLandscape(GameObject originalImage) {
-		float scalingHeightRatio = (float)Screen.height;
+		float screenHeight = Screen.height;
 		// As above, but matches the screen height.
-		float ratio = scalingHeightRatio / originalImage.transform.localScale.y;
+		float ratio = screenHeight / originalImage.transform.localScale.y;
 		imageCanvas.transform.localScale = originalImage.transform.localScale * ratio;
 	}
 
@@ -79,7 +79,7 @@ public class BBBigImage : MonoBehaviour {
 
 	public void showImageWithName(string imageName) {
 		BBResourceLoader.findFullRezImage(this, imageName, imageCanvas.renderer.material, 0f);
-		var newDimensions = new Rect(0, 0, (float)defaultImageWidth, defaultImageHeight);
+		var newDimensions = new Rect(0, 0, defaultImageWidth, defaultImageHeight);
 		newDimensions = BBOrientationController.fitToScreen(newDimensions);
 		imageCanvas.transform.localScale = new Vector3(newDimensions.width, newDimensions.height, 1f);
 		blackFlag.SetActive(true);
@@ -88,15 +88,15 @@ public class BBBigImage : MonoBehaviour {
 
 	public void formatPortrait() {
 		// Scales the default 768x1024 to the screen width, e.g. 1536 wide gives 1536x2048.
-		float scalingWidthRatio = (float)Screen.width / (float)defaultImageWidth;
-		float newHeight = (float)defaultImageHeight * scalingWidthRatio;
-		imageCanvas.transform.localScale = new Vector3((float)Screen.width, newHeight, 1f);
+		float scalingWidthRatio = Screen.width / defaultImageWidth;
+		float newHeight = defaultImageHeight * scalingWidthRatio;
+		imageCanvas.transform.localScale = new Vector3(Screen.width, newHeight, 1f);
 	}
 	
 	public void formatLandscape() {
-		float scalingHeightRatio = (float)Screen.height / (float)defaultImageHeight;
-		float newWidth = (float)defaultImageWidth * scalingHeightRatio;
-		imageCanvas.transform.localScale = new Vector3(newWidth, (float)Screen.height, 1f);
+		float scalingHeightRatio = Screen.height / defaultImageHeight;
+		float newWidth = defaultImageWidth * scalingHeightRatio;
+		imageCanvas.transform.localScale = new Vector3(newWidth, Screen.height, 1f);
 	}
 
 	public void doCloseImage() {

@@ -19,17 +19,17 @@ public class BBBotZArtGalleryButton : MonoBehaviour {
 	
 	public  void shiftOver( int amount ) {
 		
-		Vector3 theScale = transform.localPosition;
+		Vector3 thePosition = transform.localPosition;
 		// Buttons whose name contains "retro" move the other way.
 		if(  name.Contains("retro") == true )
 		{
-			theScale.x -= amount;
+			thePosition.x -= amount;
 		}
 		else{
-			theScale.x += amount;
+			thePosition.x += amount;
 		}
 		
-		transform.localPosition = theScale;
+		transform.localPosition = thePosition;
 	}
 	
 	public UISprite mySprite;

@@ -14,9 +14,6 @@ public class BBInventoryStatWithSlots : BBInventoryItemQuantity
 		}
 			
 		// Shows the stat as "quantity/slots", e.g. 3 of 5 slots reads "3/5".
-		int display = item.quantity;
-		int slots = item.slots;
-			
-		setLabelContent(string.Empty + display + "/" + slots);
+		setLabelContent(string.Empty + item.quantity + "/" + item.slots);
 	}
 }

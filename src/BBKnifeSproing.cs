@@ -13,7 +13,6 @@ public class BBKnifeSproing : BBClipEvent
 	public override void OnClipTrigger()
 	{
 		Vector3 startPos = transform.localPosition;
-		Vector3 startScale = transform.localScale;
 	
 		BBAnimationHelper.lerpMe(this, moveTime, (float lerpValue)=>
 		{

@@ -17,11 +17,11 @@ public class BBSwipeRecognizer : BBGestureRecognizer {
 	/// thresholds to 40 and 100.
 	/// </summary>
 	private void Awake() {
-		var screenWidth = (float)Screen.width;
+		var longerSide = (float)Screen.width;
 		if (Screen.height > Screen.width)
-			screenWidth = (float)Screen.height;
+			longerSide = (float)Screen.height;
 
-		if (screenWidth > 1024) {
+		if (longerSide > 1024) {
 			triggerDistance = triggerDistance * 2;
 			offAxisThreshold = offAxisThreshold * 2;
 		}

@@ -36,7 +36,7 @@ public class BBTallyMarkController : MonoBehaviour {
 			return;
 		}
 		
-		GameObject tallyMark = (GameObject)tallyMarks[ markIndex ];
+		GameObject tallyMark = tallyMarks[ markIndex ];
 		markIndex ++;
 		
 		Vector3 thepos = Vector3.zero;
@@ -108,9 +108,9 @@ public class BBTallyMarkController : MonoBehaviour {
 		}
 		
 		// Fives then a remainder mark; 13 gives two fives and a 3.
-		int dishes = count / 5;
+		int fives = count / 5;
 		
-		for( int i = 0; i < dishes; i ++ ){
+		for( int i = 0; i < fives; i ++ ){
 			count -= 5;
 			placeNextMarkAtPosition(5,xx,yy);
 			
@@ -130,10 +130,10 @@ public class BBTallyMarkController : MonoBehaviour {
 			}
 		}
 		
-		int uniques = count % 5;
+		int remainder = count % 5;
 		
-		if( uniques > 0 ){
-			placeNextMarkAtPosition(uniques,xx,yy);
+		if( remainder > 0 ){
+			placeNextMarkAtPosition(remainder,xx,yy);
 		}
 	}
 }

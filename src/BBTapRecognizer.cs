@@ -15,12 +15,12 @@ public class BBTapRecognizer : BBGestureRecognizer {
 	/// 20x20.
 	/// </summary>
 	private void Awake() {
-		var screenWidth = (float)Screen.width;
+		var longerSide = (float)Screen.width;
 		if (Screen.height > Screen.width) {
-			screenWidth = (float)Screen.height;
+			longerSide = (float)Screen.height;
 		}
 		
-		if (screenWidth > 1024) {
+		if (longerSide > 1024) {
 			tapMovementThreshold = tapMovementThreshold * 2;
 		}
 	}
@@ -39,13 +39,13 @@ public class BBTapRecognizer : BBGestureRecognizer {
 
 		// Converts the normalized bounds to pixels, e.g. maximum (0.5, 1) on 1024x768 gives (512,
 		// 768).
-		Vector2 maximumWorldPoint = new Vector2((float)Screen.width * normalizedMaximum.x, (float)Screen.height * normalizedMaximum.y);
-		Vector2 minimumWorldPoint = new Vector2((float)Screen.width * normalizedMinimum.x, (float)Screen.height * normalizedMinimum.y);
+		Vector2 maximumScreenPoint = new Vector2(Screen.width * normalizedMaximum.x, Screen.height * normalizedMaximum.y);
+		Vector2 minimumScreenPoint = new Vector2(Screen.width * normalizedMinimum.x, Screen.height * normalizedMinimum.y);
 
-		if (currentTouchPosition.x > maximumWorldPoint.x) return;
-		if (currentTouchPosition.y > maximumWorldPoint.y) return;
-		if (currentTouchPosition.x < minimumWorldPoint.x) return;
-		if (currentTouchPosition.y < minimumWorldPoint.y) return;
+		if (currentTouchPosition.x > maximumScreenPoint.x) return;
+		if (currentTouchPosition.y > maximumScreenPoint.y) return;
+		if (currentTouchPosition.x < minimumScreenPoint.x) return;
+		if (currentTouchPosition.y < minimumScreenPoint.y) return;
 
 		if (Mathf.Abs(currentTouchPosition.x - touchDownPosition.x) > tapMovementThreshold.x) return;
 		if (Mathf.Abs(currentTouchPosition.y - touchDownPosition.y) > tapMovementThreshold.y) return;

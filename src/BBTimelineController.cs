@@ -68,7 +68,7 @@ public class BBTimelineController : MonoBehaviour
         
         // Event trigger times are their world x offset from this object, so one unit of x is one
         // second.
-        float chorinoTime = this.transform.position.x;
+        float originX = this.transform.position.x;
 
         foreach (Transform c in parent.transform)
         {
@@ -81,7 +81,7 @@ public class BBTimelineController : MonoBehaviour
             BBTimelineEvent ev = c.gameObject.GetComponent<BBTimelineEvent>();
             if (ev != null)
             {
-                ev.triggerTime = ev.transform.position.x - chorinoTime;
+                ev.triggerTime = ev.transform.position.x - originX;
                 eventList.Add(ev);
             }
             addEventsFromGameObject(c.gameObject);

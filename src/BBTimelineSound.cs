@@ -43,7 +43,7 @@ public class BBTimelineSound : BBTimelineEvent
         float numLines =  (linesPerSecond * duration);
         // Step between drawn samples for about 100 lines per second; with clips shorter than 0.01
         // s the step can be 0 and the loop never ends.
-        int count = (int)(samples.Length / numLines);
+        int sampleStep = (int)(samples.Length / numLines);
 
         audio.clip.GetData(samples, 0);
         int i = 0;
@@ -64,7 +64,7 @@ public class BBTimelineSound : BBTimelineEvent
             toPoint.y = startPos.y + samples[i] / 2.0f;
             fromPoint.y = startPos.y - samples[i] / 2.0f;
             Gizmos.DrawLine(fromPoint, toPoint);
-            i += count;
+            i += sampleStep;
         }
 
         gizPosSave = t;

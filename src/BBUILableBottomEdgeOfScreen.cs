@@ -12,11 +12,11 @@ public class BBUILableBottomEdgeOfScreen : MonoBehaviour {
 	void Start () {
 		// Deferred one frame so the camera's orthographic size is settled before it is read.
 		BBAnimationHelper.playOnNextFrame(this,() => {
-			float screenHeight = renderingCamera.orthographicSize;
+			float halfViewHeight = renderingCamera.orthographicSize;
 			Vector3 newPosition = this.transform.localPosition;
 			// Half the visible height below centre is the bottom edge, e.g. size 384 puts y at
 			// -384 and then -334 with the default offset.
-			newPosition.y = screenHeight * -1;
+			newPosition.y = halfViewHeight * -1;
 			newPosition.y += positionOffset;
 			this.transform.localPosition = newPosition;
 		});

@@ -23,11 +23,11 @@ public class BBUIMassSpriteSetter : MonoBehaviour {
 	
 	public void setSprite(GameObject widgetObject)
 	{
-		UISprite label = widgetObject.GetComponent<UISprite>();
-		if(label != null)
+		UISprite sprite = widgetObject.GetComponent<UISprite>();
+		if(sprite != null)
 		{
 			Debug.Log("set name " + spriteName);
-			label.spriteName = spriteName;
+			sprite.spriteName = spriteName;
 		}
 		
 		if(!recurse)

@@ -132,11 +132,11 @@ public class BBUIPopupPanel : MonoBehaviour {
 		
 		// Splits on the underscore, so "AutoplayPopupButton_2" yields index 2; any other name
 		// falls back to index 0.
-		string[] test = button.name.Split("_"[0]);
+		string[] nameParts = button.name.Split("_"[0]);
 		
-		if(test.Length == 2)
+		if(nameParts.Length == 2)
 		{
-			buttonIndex = int.Parse(test[1]);
+			buttonIndex = int.Parse(nameParts[1]);
 		}
 		
 		performAction(buttonIndex);
@@ -302,12 +302,12 @@ public class BBUIPopupPanel : MonoBehaviour {
 		
 		UIFont font = contentsLabel.font;
 		// Measures the processed text because that is what the label renders after wrapping.
-		Vector2 sizeOfBlah = font.CalculatePrintedSize(contentsLabel.processedText,false,UIFont.SymbolStyle.Uncolored);
+		Vector2 textSize = font.CalculatePrintedSize(contentsLabel.processedText,false,UIFont.SymbolStyle.Uncolored);
 
 		// account for scale
-		sizeOfBlah.y *= contentsLabel.transform.localScale.y;
+		textSize.y *= contentsLabel.transform.localScale.y;
 		
-		newHeight += sizeOfBlah.y;
+		newHeight += textSize.y;
 		
 		newHeight += gutterTwixtLabelAndButtons;
 	
@@ -347,14 +347,14 @@ public class BBUIPopupPanel : MonoBehaviour {
 		//topMargin
 		currentPosition.y -= topMargin;
 		// The label is centred, so its centre sits half the text height below the top margin.
-		currentPosition.y -= sizeOfBlah.y/2;
+		currentPosition.y -= textSize.y/2;
 		
 		contentsLabel.cachedTransform.localPosition = currentPosition;
 		
 		//this is a little clever
 		//when moving to the second operation don't update the y because
 		// we did it in the first
-		currentPosition.y -= sizeOfBlah.y/2;
+		currentPosition.y -= textSize.y/2;
 
 		if(inputField.gameObject.activeSelf)
 		{
@@ -405,16 +405,16 @@ public class BBUIPopupPanel : MonoBehaviour {
 		
 		//okay, check if the box is too high for the screen
 		//figure out where the top is
-		float yPosition = position.y + newHeight/2;
+		float topEdgeY = position.y + newHeight/2;
 		
-		float height = BBOrientationController.screenHeight/2;
+		float halfScreenHeight = BBOrientationController.screenHeight/2;
 		
 		// If the top edge would pass above half the screen height, the popup is shifted down.
-		if(yPosition >= height)
+		if(topEdgeY >= halfScreenHeight)
 		{
 			//so instead of calculating this based on the center offset
 			// I'm going to calculate it based on a top of screen offset
-			float offset = yPosition - height;
+			float offset = topEdgeY - halfScreenHeight;
 			
 			// Moves half the overflow plus 10, e.g. 60 over lowers it by 40.
 			position.y -= offset/2;

@@ -11,9 +11,9 @@ public class BBUISpacer : MonoBehaviour {
 	/// object at the left edge, 0.5 at the centre, and 1 at the right edge.
 	/// </summary>
 	void Start () {
-		float width = BBGameScreen.Height();
-		float aspectRatio = (float) BBGameScreen.Height() / (float) BBGameScreen.Width();
-		float worldWidth = width / aspectRatio;
+		float height = BBGameScreen.Height();
+		float aspectRatio = BBGameScreen.Height() / BBGameScreen.Width();
+		float worldWidth = height / aspectRatio;
 		
 		
 		Vector3 pos = transform.localPosition;

@@ -7,7 +7,7 @@ public class BBWidgetStatus : MonoBehaviour {
 
 	TextMesh theMesh;
 	string lifeLabel;
-	string skillLabel;
+	string talentLabel;
 	
 	void updateMe(){
 		
@@ -36,10 +36,10 @@ public class BBWidgetStatus : MonoBehaviour {
 			// Labels are read once along with the mesh lookup.
 			theMesh = (TextMesh)GetComponent( typeof(TextMesh) );
 			lifeLabel = BBConfigManager.instance.stringForKey( "default life" ) + ": ";
-			skillLabel = BBConfigManager.instance.stringForKey( "default talent" ) + ": ";
+			talentLabel = BBConfigManager.instance.stringForKey( "default talent" ) + ": ";
 		}
 		
-		theMesh.text = lifeLabel + life + "\n" + skillLabel + talent;
+		theMesh.text = lifeLabel + life + "\n" + talentLabel + talent;
 		
 	}
 	
