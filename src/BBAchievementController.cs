@@ -141,28 +141,28 @@ public class BBAchievementController : MonoBehaviour {
 
 	/// <summary>
 	/// Three or more sixes in one roll gain the lucky achievement, and three or more ones gain the
-	/// unlucky one. For example, results 6,6,6,2 gives preventCount 3.
+	/// unlucky one. For example, results 6,6,6,2 gives sixCount 3.
 	/// </summary>
 	public void diceDidRollWithResults( ArrayList results ) {
-		string luckyRollyAchievementID = BBConfigManager.instance.stringForKey( "luckyRollerAchievementGameID" );
-		string unluckyRollyAchievementID = BBConfigManager.instance.stringForKey( "unluckyRollerAchievementGameID" );
+		string luckyRollerAchievementID = BBConfigManager.instance.stringForKey( "luckyRollerAchievementGameID" );
+		string unluckyRollerAchievementID = BBConfigManager.instance.stringForKey( "unluckyRollerAchievementGameID" );
 		
 		// Once both are held, the roll is not counted.
-		if( hasGainedAchievement( luckyRollyAchievementID ) && hasGainedAchievement( unluckyRollyAchievementID ) )
+		if( hasGainedAchievement( luckyRollerAchievementID ) && hasGainedAchievement( unluckyRollerAchievementID ) )
 			return;
-		int preventCount = 0;
-		int attackCount = 0;
+		int sixCount = 0;
+		int oneCount = 0;
 		foreach( int eachResult in results ) {
 			if( eachResult == 6 )
-				preventCount++;
+				sixCount++;
 			if( eachResult == 1 )
-				attackCount++;
+				oneCount++;
 		}
 		
-		if( preventCount > 2 )
-			gainAchievementWithID( luckyRollyAchievementID , true );
-		if( attackCount > 2 )
-			gainAchievementWithID( unluckyRollyAchievementID , true );
+		if( sixCount > 2 )
+			gainAchievementWithID( luckyRollerAchievementID , true );
+		if( oneCount > 2 )
+			gainAchievementWithID( unluckyRollerAchievementID , true );
 	}
 
 	public void didPickup( BBInventoryItem pickupItem , BBCharacter character ) {
@@ -309,8 +309,7 @@ public class BBAchievementController : MonoBehaviour {
 		if( allItemsCollected.ContainsKey( gameID ) == false )
 			return 0;
 		
-		int count = (int)allItemsCollected[ gameID ];
-		return count;
+		return (int)allItemsCollected[ gameID ];
 	}
 
 	public void gainImageAchievementWithID( string imageID ) {

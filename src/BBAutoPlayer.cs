@@ -201,18 +201,18 @@ public class BBAutoPlayer : MonoBehaviour
 												// Opens each active gallery button and closes it
 												// through bigImage. The first scene-load action then
 												// leaves the gallery.
-												GameObject canvas = GameObject.Find("bigImage");
-												BBBotZArtGalleryButton[] storylinks = FindObjectsOfType(typeof(BBBotZArtGalleryButton)) as BBBotZArtGalleryButton[];
+												GameObject bigImageObject = GameObject.Find("bigImage");
+												BBBotZArtGalleryButton[] galleryButtons = FindObjectsOfType(typeof(BBBotZArtGalleryButton)) as BBBotZArtGalleryButton[];
 												
 												takePicture();
 												
-												foreach(BBBotZArtGalleryButton storylink in storylinks)
+												foreach(BBBotZArtGalleryButton galleryButton in galleryButtons)
 												{
-														if(storylink.gameObject.activeSelf)
+														if(galleryButton.gameObject.activeSelf)
 														{
-																storylink.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+																galleryButton.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 																yield return new WaitForSeconds(0.6f);
-																canvas.SendMessage("doCloseImage", SendMessageOptions.DontRequireReceiver);
+																bigImageObject.SendMessage("doCloseImage", SendMessageOptions.DontRequireReceiver);
 																yield return new WaitForSeconds(0.3f);
 														}
 												}
@@ -230,13 +230,13 @@ public class BBAutoPlayer : MonoBehaviour
 												
 												takePicture();
 												
-												BBAchievementButton[] storylinks = FindObjectsOfType(typeof(BBAchievementButton)) as BBAchievementButton[];
+												BBAchievementButton[] achievementButtons = FindObjectsOfType(typeof(BBAchievementButton)) as BBAchievementButton[];
 												
-												foreach(BBAchievementButton storylink in storylinks)
+												foreach(BBAchievementButton achievementButton in achievementButtons)
 												{
-														if(storylink.gameObject.activeSelf)
+														if(achievementButton.gameObject.activeSelf)
 														{
-																storylink.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+																achievementButton.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 																yield return new WaitForSeconds(0.6f);
 																popObject.SendMessage("unPop", SendMessageOptions.DontRequireReceiver);
 																yield return new WaitForSeconds(0.3f);
@@ -258,10 +258,10 @@ public class BBAutoPlayer : MonoBehaviour
 		
 		void checkBookCover()
 		{
-				GameObject BCANIM = GameObject.Find("Autoplay_bookCover");
-				if(BCANIM != null)
+				GameObject bookCoverButton = GameObject.Find("Autoplay_bookCover");
+				if(bookCoverButton != null)
 				{
-						BCANIM.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+						bookCoverButton.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 				}
 		}
 		void checkMainMenu()
@@ -372,9 +372,9 @@ public class BBAutoPlayer : MonoBehaviour
 				// Inclusive of maxSectionID. bookSectionIndex keeps its value between runs.
 				if(bookSectionIndex <= maxSectionID)
 				{
-						int bookSectionIndex2 = bookSectionIndex;
+						int sectionID = bookSectionIndex;
 						bookSectionIndex++;
-						masterLayout.linkActionTo(bookSectionIndex2);
+						masterLayout.linkActionTo(sectionID);
 				}
 				else
 				{

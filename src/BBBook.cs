@@ -34,16 +34,16 @@ public class BBBook
 			BBConfigManager.instance.addGameConfigEntries( engineConfigTable );
 
 		//explicit game level configuration
-		ArrayList quests = gameObjectsOfType( "gameLevelConfig" );
-		foreach( Hashtable h in quests )
+		ArrayList configItems = gameObjectsOfType( "gameLevelConfig" );
+		foreach( Hashtable h in configItems )
 		{
 			Hashtable value = h["value"] as Hashtable;
 			BBConfigManager.instance.addBookConfigEntries( value );
 		}		
 		
 		//explicit book level configuration
-		quests = gameObjectsOfType( "bookLevelConfig" );
-		foreach( Hashtable h in quests )
+		configItems = gameObjectsOfType( "bookLevelConfig" );
+		foreach( Hashtable h in configItems )
 		{
 			Hashtable value = h["value"] as Hashtable;
 			BBConfigManager.instance.addBookConfigEntries( value );
@@ -56,7 +56,7 @@ public class BBBook
 	public ArrayList gameObjectsOfType( string type )
 	{
 		ArrayList items = new ArrayList();
-		Hashtable foo = new Hashtable();
+		Hashtable seenIDs = new Hashtable();
 		
 		foreach( Hashtable item in allItems )
 		{
@@ -65,10 +65,10 @@ public class BBBook
 			{
 				//find a unique set of items
 				string uniqueID = item["gameID"] as string;
-				if( foo.ContainsKey( uniqueID.ToLower() ) ) continue;
+				if( seenIDs.ContainsKey( uniqueID.ToLower() ) ) continue;
 				// Items whose gameID is null would throw here; parseMeta only stores items that
 				// have one.
-				foo[uniqueID.ToLower()] = item;		
+				seenIDs[uniqueID.ToLower()] = item;		
 				items.Add( item );
 			}
 		}
@@ -224,8 +224,7 @@ public class BBBook
 	public Hashtable gameObjectWithID( string theID )
 	{
 		if( theID == null ) return null;
-		Hashtable hash = itemHash[ theID ] as Hashtable;
-		return hash;
+		return itemHash[ theID ] as Hashtable;
 	}
 	
 	public BBSection sectionWithID( int sectionID )
@@ -258,8 +257,7 @@ public class BBBook
 	public ArrayList sectionTokensWithID( int sectionID )
 	{
 		string key = "section_" + sectionID;
-		ArrayList tokens = masterTable[ key ] as ArrayList;
-		return tokens;
+		return masterTable[ key ] as ArrayList;
 	}
 	
 	/// <summary>

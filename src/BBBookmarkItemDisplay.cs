@@ -40,7 +40,7 @@ public class BBBookmarkItemDisplay : MonoBehaviour
 	public void doUseBookmark()
 	{
 		BBNotificationServer.instance.postNotification( "BBCloseSettingsNotification" );
-		System.Action sobel = delegate() {
+		System.Action loadBookmark = delegate() {
 			BBNotificationServer.instance.postNotification( "BBSlideOutBookmark" );
 			BBGameController.instance.loadSavedGame( bookmarkName );
 			BBMasterLayout ml = (BBMasterLayout)GameObject.FindObjectOfType( typeof(BBMasterLayout) );
@@ -53,13 +53,13 @@ public class BBBookmarkItemDisplay : MonoBehaviour
 		GameObject go = GameObject.Find( "SimpleFader" );
 		theFader = go.GetComponent<BBSimpleFader>();
 		
-		System.Action hull = delegate () {
+		System.Action hideFader = delegate () {
 			theFader.turnOffCamera();
 		};
 		
 		theFader.target = null;
 		theFader.turnOnCamera();
-		theFader.fadeWithActions( sobel, hull );
+		theFader.fadeWithActions( loadBookmark, hideFader );
 	}
 	
 	public void fadeOutComplete() { }

@@ -164,12 +164,12 @@ public class BBGameController : MonoBehaviour
         
         // load up old dict
         BBBook gameBook = bookWithName(BBConfigManager.instance.stringForKey("gamebookPrefix"));
-		Hashtable old_dict = (Hashtable)BBJSONParser.JsonDecode(raw);
-		foreach (string k in old_dict.Keys)
+		Hashtable oldSaves = (Hashtable)BBJSONParser.JsonDecode(raw);
+		foreach (string k in oldSaves.Keys)
 		{
 			// Save in the character format converts the old game saved character to one of the new saved 
 			// characters
-            Hashtable info = old_dict[k] as Hashtable;
+            Hashtable info = oldSaves[k] as Hashtable;
             BBCharacter c = new BBCharacter();
             c.book = gameBook;
             c.loadFromOldEngineFile(info);
@@ -214,8 +214,7 @@ public class BBGameController : MonoBehaviour
 
     public void loadSavedGame(string theName)
     {
-        BBCharacter loadedCharacter = saveGameController.loadSavedCharacter(theName);
-        character = loadedCharacter;
+        character = saveGameController.loadSavedCharacter(theName);
         loadCurrentCharacterSection();
     }
 

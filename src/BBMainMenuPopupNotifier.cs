@@ -28,9 +28,9 @@ public class BBMainMenuPopupNotifier : MonoBehaviour {
 
 		// Splits on commas; each piece is used as a config key prefix exactly as written, spaces
 		// included.
-		string[] roadblkList = roadBlockList.Split( new [] { "," [0] });
+		string[] roadblocks = roadBlockList.Split( new [] { "," [0] });
 		
-		foreach( string roadblock in roadblkList ){
+		foreach( string roadblock in roadblocks ){
 			checkNotice( roadblock );
 		}
 	}
@@ -53,15 +53,15 @@ public class BBMainMenuPopupNotifier : MonoBehaviour {
 	/// </summary>
 	public void popupNotice( string noticePrefix ){
 		
-		string popready = BBConfigManager.instance.stringForKey( noticePrefix + " popup type" );
+		string popupType = BBConfigManager.instance.stringForKey( noticePrefix + " popup type" );
 		
-		if( popready == "now later never" ){
+		if( popupType == "now later never" ){
 			
 			string popupNotice = BBConfigManager.instance.stringForKey( noticePrefix + " popup notice" );
 			
 			string okNote = BBConfigManager.instance.stringForKey( noticePrefix + " popup ok" );
 			string laterNote = BBConfigManager.instance.stringForKey( noticePrefix + " popup later" );
-			string neverkNote = BBConfigManager.instance.stringForKey( noticePrefix + " popup never" );
+			string neverNote = BBConfigManager.instance.stringForKey( noticePrefix + " popup never" );
 			string goURL = BBConfigManager.instance.stringForKey( noticePrefix + " popup url" );
 			
 			BBUIPopupPanel.sharedPopupPanel.setPopupContents( popupNotice );
@@ -69,19 +69,19 @@ public class BBMainMenuPopupNotifier : MonoBehaviour {
 			
 			// Only the first button opens the URL; the other buttons close the popup with no
 			// further action.
-			System.Action dg = () =>{ Application.OpenURL( goURL ); };
-			System.Action dh = () =>{ return; };
-			System.Action di = () =>{ return; };
+			System.Action okAction = () =>{ Application.OpenURL( goURL ); };
+			System.Action laterAction = () =>{ return; };
+			System.Action neverAction = () =>{ return; };
 			
 			BBUIPopupPanel.sharedPopupPanel.setButtonLabel( 0, okNote );
-			BBUIPopupPanel.sharedPopupPanel.setButtonAction( 0, dg );
+			BBUIPopupPanel.sharedPopupPanel.setButtonAction( 0, okAction );
 			BBUIPopupPanel.sharedPopupPanel.setButtonLabel( 1, laterNote );
-			BBUIPopupPanel.sharedPopupPanel.setButtonAction( 1, dh );
-			BBUIPopupPanel.sharedPopupPanel.setButtonLabel( 2, neverkNote );
-			BBUIPopupPanel.sharedPopupPanel.setButtonAction( 2, di );
+			BBUIPopupPanel.sharedPopupPanel.setButtonAction( 1, laterAction );
+			BBUIPopupPanel.sharedPopupPanel.setButtonLabel( 2, neverNote );
+			BBUIPopupPanel.sharedPopupPanel.setButtonAction( 2, neverAction );
 			BBUIPopupPanel.sharedPopupPanel.showPopup();
 			
-		} else if( popready == "ok cancel" ){
+		} else if( popupType == "ok cancel" ){
 			
 			string popupNotice = BBConfigManager.instance.stringForKey( noticePrefix + " popup notice" );
 			
@@ -92,13 +92,13 @@ public class BBMainMenuPopupNotifier : MonoBehaviour {
 			BBUIPopupPanel.sharedPopupPanel.setPopupContents( popupNotice );
 			BBUIPopupPanel.sharedPopupPanel.buttonCount = 2;
 			
-			System.Action dg = () =>{ Application.OpenURL( goURL ); };
-			System.Action dh = () =>{ return; };
+			System.Action okAction = () =>{ Application.OpenURL( goURL ); };
+			System.Action cancelAction = () =>{ return; };
 			
 			BBUIPopupPanel.sharedPopupPanel.setButtonLabel( 0, okNote );
-			BBUIPopupPanel.sharedPopupPanel.setButtonAction( 0, dg );
+			BBUIPopupPanel.sharedPopupPanel.setButtonAction( 0, okAction );
 			BBUIPopupPanel.sharedPopupPanel.setButtonLabel( 1, cancelNote );
-			BBUIPopupPanel.sharedPopupPanel.setButtonAction( 1, dh );
+			BBUIPopupPanel.sharedPopupPanel.setButtonAction( 1, cancelAction );
 			BBUIPopupPanel.sharedPopupPanel.showPopup();
 
 		}

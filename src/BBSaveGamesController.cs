@@ -39,9 +39,9 @@ public class BBSaveGamesController
 
         ArrayList decoded = (ArrayList)BBJSONParser.JsonDecode(savesInString);
 
-        foreach (string stepName in decoded)
+        foreach (string saveName in decoded)
         {
-            this.saveGames.Add(stepName);
+            this.saveGames.Add(saveName);
         }
     }
 
@@ -127,8 +127,7 @@ public class BBSaveGamesController
         // Clear all save games out completely
         clearSaves();
 
-        BBCharacter c = new BBCharacter();
-        return c;
+        return new BBCharacter();
     }
 
     public BBCharacter loadSavedCharacter(string saveName)

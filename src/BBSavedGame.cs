@@ -67,8 +67,7 @@ public class BBSavedGame
 		}
 		
         Hashtable result = (Hashtable)BBJSONParser.JsonDecode(content);
-        BBCharacter c = new BBCharacter(result);
-        character = c;
+        character = new BBCharacter(result);
         return character;
     }
 }

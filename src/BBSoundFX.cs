@@ -188,13 +188,13 @@ public class BBSoundFX : MonoBehaviour {
 		}
 	}
 	
-	public void playSoundWithName(string soundKey)
+	public void playSoundWithName(string soundName)
 	{
 		// Clip names are matched without the ".caf" suffix used in content keys; an unknown name
 		// plays nothing.
-		soundKey = soundKey.Replace(".caf","");
+		soundName = soundName.Replace(".caf","");
 		foreach(AudioClip clip in namedClips) {
-			if (clip.name == soundKey) {
+			if (clip.name == soundName) {
 				playClip(clip);
 				return;
 			}

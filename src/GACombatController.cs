@@ -591,9 +591,9 @@ public class GACombatController : MonoBehaviour
 
 	public void defenderWasHit(int damage)
 	{
-		int d = damage;
+		int totalDamage = damage;
 
-		currentDefender.vitality -= d;
+		currentDefender.vitality -= totalDamage;
 		
 		string s = string.Empty;
 
@@ -607,7 +607,7 @@ public class GACombatController : MonoBehaviour
 			s += BBConfigManager.instance.stringForKey("combat roll critical status").Replace("<insert>",string.Empty + crit) + "\n";
 			
 			currentDefender.vitality -= crit;
-			d   += crit; 
+			totalDamage += crit;
 		}
 			
 		currentDefender.updateDisplay();
@@ -615,7 +615,7 @@ public class GACombatController : MonoBehaviour
 		if(currentDefender == player)
 		{
 			s += BBConfigManager.instance.stringForKey("combat player hit");
-			BBUIPopupPanel.sharedPopupPanel.setPopupContents(s.Replace("<insert>",string.Empty + d).Replace("<name>",currentDefender.combatantName));
+			BBUIPopupPanel.sharedPopupPanel.setPopupContents(s.Replace("<insert>",string.Empty + totalDamage).Replace("<name>",currentDefender.combatantName));
 		}
 		else if(currentDefender == proxy)
 		{
@@ -627,7 +627,7 @@ public class GACombatController : MonoBehaviour
 			{
 				s += BBConfigManager.instance.stringForKey("combat proxy hit");
 			}
-			BBUIPopupPanel.sharedPopupPanel.setPopupContents(s.Replace("<insert>",string.Empty + d).Replace("<name>",currentDefender.combatantName));
+			BBUIPopupPanel.sharedPopupPanel.setPopupContents(s.Replace("<insert>",string.Empty + totalDamage).Replace("<name>",currentDefender.combatantName));
 		}
 		else
 		{
@@ -639,7 +639,7 @@ public class GACombatController : MonoBehaviour
 			{
 				s += BBConfigManager.instance.stringForKey("combat enemy hit");
 			}
-			BBUIPopupPanel.sharedPopupPanel.setPopupContents(s.Replace("<insert>",string.Empty + d).Replace("<name>",currentDefender.combatantName));
+			BBUIPopupPanel.sharedPopupPanel.setPopupContents(s.Replace("<insert>",string.Empty + totalDamage).Replace("<name>",currentDefender.combatantName));
 		}
 	}
 
@@ -696,7 +696,7 @@ public class GACombatController : MonoBehaviour
 		// Assumes two values, as playerFitness always rolls exactly two dice.
 		int d1 = (int)results[0];
 		int d2 = (int)results[1];
-		int f = d1 + d2;
+		int rollTotal = d1 + d2;
 
 		fitnessBonusIndicator.gameObject.SetActive(true);
 
@@ -704,9 +704,9 @@ public class GACombatController : MonoBehaviour
 
 		// Passing needs a total strictly below the fitness score; each try costs one point of
 		// fitness whether it passes or not.
-		if(f < player.fitness)
+		if(rollTotal < player.fitness)
 		{
-			s = BBConfigManager.instance.stringForKey("combat fitness pass").Replace("<insert>",string.Empty + f);
+			s = BBConfigManager.instance.stringForKey("combat fitness pass").Replace("<insert>",string.Empty + rollTotal);
 			
 			fitnessBonusIndicator.spriteName = "plus";
 
@@ -714,7 +714,7 @@ public class GACombatController : MonoBehaviour
 		}
 		else
 		{
-			s = BBConfigManager.instance.stringForKey("combat fitness fail").Replace("<insert>",string.Empty + f);
+			s = BBConfigManager.instance.stringForKey("combat fitness fail").Replace("<insert>",string.Empty + rollTotal);
 				
 			fitnessBonusIndicator.spriteName = "minus";
 
@@ -866,19 +866,19 @@ public class GACombatController : MonoBehaviour
 
 	public string finalSoundName()
 	{
-		string name1 = "combat lose sound";
+		string soundKey = "combat lose sound";
 		
 		if(didWin == true)
 		{
-			name1 = "combat win sound";
+			soundKey = "combat win sound";
 		}
 		
-		if(BBConfigManager.instance.stringForKey(name1) == null)
+		if(BBConfigManager.instance.stringForKey(soundKey) == null)
 		{
 			return null;
 		}
 		
-		string[] soundNames = BBConfigManager.instance.stringArrayForKey(name1);
+		string[] soundNames = BBConfigManager.instance.stringArrayForKey(soundKey);
 		
 		int rand = UnityEngine.Random.Range(0,soundNames.Length);
 		
