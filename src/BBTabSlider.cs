@@ -84,8 +84,6 @@ public class BBTabSlider : MonoBehaviour {
 			tabButton.BroadcastMessage ("updateMe",SendMessageOptions.DontRequireReceiver);
 			yield return null;
 		}
-		
-		areShowing = true;
 	}
 	
 	IEnumerator doHide(){
@@ -101,7 +99,5 @@ public class BBTabSlider : MonoBehaviour {
 			tabButton.BroadcastMessage ("updateMe",SendMessageOptions.DontRequireReceiver);
 			yield return null;
 		}
-		
-		areShowing = false;
 	}
 }
